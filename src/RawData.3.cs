@@ -41,7 +41,7 @@ namespace ToolConnect
             double temp_fs = double.Parse(fsTextBox.Text);
             if (fs != temp_fs)
                 fs = temp_fs;
-            LibraryPastore.add_on_function funzione = new LibraryPastore.add_on_function();
+            LibraryRalmetec.add_on_function funzione = new LibraryRalmetec.add_on_function();
             string address2 = address + "_timestamps" + phase;
             // The output folder is address + "_timestamps" + phase; CreateDirectory does nothing
             // if it already exists.
@@ -356,7 +356,7 @@ namespace ToolConnect
         private void backgroundWorkerSpikeDetection_APS_Internal(string addressFiles)
         {
 
-            LibraryPastore.add_on_function funzione = new LibraryPastore.add_on_function();
+            LibraryRalmetec.add_on_function funzione = new LibraryRalmetec.add_on_function();
 
             upLabel(progressSpikeDetLabel, true, "threshold computing.....");            
             long    number_samples_ = (long)number_samples;          

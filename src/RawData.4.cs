@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using MathWorks.MATLAB.NET.Arrays;
 using System.IO;
 
 namespace ToolConnect

@@ -8,10 +8,9 @@ using LibraryRalmetec;
 using MathNet.Numerics.LinearAlgebra.Double;
 using MathNet.Numerics;
 using MathNet.Numerics.LinearAlgebra;
-using ChartExtensions;
 using System.Linq;
 using System.Windows.Forms.DataVisualization;
-using LOCCA;
+using Control = System.Windows.Forms.Control;
 
 
 

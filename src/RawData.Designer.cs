@@ -5,6 +5,16 @@ namespace ToolConnect
 	public partial class RawData : System.Windows.Forms.Form
 	{
 		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.IContainer components = null;
+
+		public RawData()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
 		/// Required method for Designer support - do not modify
 		/// the contents of this method with the code editor.
 		/// </summary>
@@ -1216,5 +1226,96 @@ namespace ToolConnect
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}
+
+		private System.Windows.Forms.DataVisualization.Charting.Chart chart1;
+		private System.Windows.Forms.Button staticImageButton;
+		private System.Windows.Forms.Button spikeDetButton;
+		private System.Windows.Forms.ProgressBar progressBarReadingFile;
+		private System.Windows.Forms.Label progressReadingLabel;
+		private System.Windows.Forms.TextBox startIntervalTextBox;
+		private System.Windows.Forms.Label intervalDataLabel;
+		private System.Windows.Forms.TextBox endIntervalTextBox;
+		private System.Windows.Forms.Label electrodeSelectionLabel;
+		private System.Windows.Forms.TextBox textBoxElectrodeAPS;
+		private System.Windows.Forms.MenuStrip menuStrip1;
+		private System.Windows.Forms.ToolStripMenuItem optionsToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem spikeDetectionAlgorithmToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem sTDPToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem pTSDToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem toolStripMenuAutoThreshComput;
+		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemManualThreshComput;
+		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem4;
+		private System.Windows.Forms.ToolStripMenuItem colorToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem blueToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem redToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem blackToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem greenToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem yellowToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem greyToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem brownToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem lineWidthToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem ptToolStripMenuItem3;
+		private System.Windows.Forms.ToolStripMenuItem ptToolStripMenuItem4;
+		private System.Windows.Forms.ToolStripMenuItem ptToolStripMenuItem5;
+		private System.Windows.Forms.CheckedListBox selectExperimentList;
+		private System.Windows.Forms.CheckedListBox selectPhaseList;
+		private System.Windows.Forms.Button playDataButton;
+		private System.Windows.Forms.Button stopButton;
+		private System.ComponentModel.BackgroundWorker playDataWorker;
+		private System.Windows.Forms.TrackBar trackBarSpeed;
+		private System.Windows.Forms.Label labelSpeed;
+		private System.Windows.Forms.Label labelFrameWidth;
+		private System.Windows.Forms.TextBox textBoxSpeed;
+		private System.ComponentModel.BackgroundWorker backgroundWorkerReadData;
+		private System.Windows.Forms.Button startReadingButton;
+		private System.ComponentModel.BackgroundWorker spikeDetectionWorker;
+		private System.Windows.Forms.TextBox nSDTextBox;
+		private System.Windows.Forms.TextBox coverageNWinTextBox;
+		private System.Windows.Forms.PictureBox pictureBox1;
+		private System.Windows.Forms.Label SpikeDetTypeLabel;
+		private System.Windows.Forms.TextBox slidingWinTextBox;
+		private System.Windows.Forms.Label nSDLabel;
+		private System.Windows.Forms.Label coverageNWinLabel;
+		private System.Windows.Forms.Label slidingWinLabel;
+		internal System.Windows.Forms.CheckBox outputFormatTextBox;
+		private System.Windows.Forms.Label progressSpikeDetLabel;
+		private System.Windows.Forms.ProgressBar progressBarSpikeDet;
+		private System.Windows.Forms.TextBox rpTextBox;
+		private System.Windows.Forms.Label labelRP;
+		private System.Windows.Forms.TextBox fsTextBox;
+		private System.Windows.Forms.Label fsLabel;
+		private System.Windows.Forms.DataVisualization.Charting.Chart raster;
+		private System.Windows.Forms.Button viewRasterButton;
+		private System.ComponentModel.BackgroundWorker backgroundWorkerRasterPlot;
+		private System.Windows.Forms.Button pauseButton;
+		private System.ComponentModel.BackgroundWorker playRawAndSpikesWorker;
+		private System.Windows.Forms.Label labelOverlap;
+		private System.Windows.Forms.TextBox overlapTextBox;
+		private System.Windows.Forms.Label winDurationLabel;
+		private System.Windows.Forms.TextBox winDurationTextBox;
+		private System.Windows.Forms.Label threshComputIntervalLabel;
+		private System.Windows.Forms.TextBox threshIntStartTextBox;
+		private System.Windows.Forms.TextBox threshIntEndTextBox;
+		private System.Windows.Forms.Label threshSelectionToLabel;
+		private System.Windows.Forms.Label threshTypeLabel;
+		private System.Windows.Forms.Button viewThreshButton;
+		private System.Windows.Forms.ListBox listBoxChannels;
+		private System.Windows.Forms.Label meanThreshValueLabel;
+		private System.Windows.Forms.Label label20;
+		private System.Windows.Forms.CheckBox runControlTestCheckBox;
+		private System.Windows.Forms.TextBox tolleranceTextBox;
+		private System.Windows.Forms.Label tolleranceLabel;
+		private System.Windows.Forms.Label relevanceLabel;
+		private System.Windows.Forms.TextBox relevanceTextBox;
+		private System.Windows.Forms.Label controlTestLabel;
+		private System.Windows.Forms.Label excludedChLabel;
+		private System.Windows.Forms.TextBox controlTestMaxThreshTextbox;
+		private System.Windows.Forms.Label controlTestMaxThreshLabel;
+		private System.Windows.Forms.Label ctrlTestNSdLabel;
+		private System.Windows.Forms.Button viewNetRasterButton;
+		private System.Windows.Forms.Label mfrLabel;
+		private System.Windows.Forms.TextBox mfrTextBox;
+		private System.Windows.Forms.Label maxMsLabel;
 	}
 }

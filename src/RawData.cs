@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Windows;
-using csmatio.io;
-using csmatio.types;
 using MathNumerics = MathNet.Numerics;
 using MathNet.Numerics.LinearAlgebra.Double;
 using System.Drawing;
@@ -276,6 +274,7 @@ namespace ToolConnect
                 spikeDetButton.Enabled = false;            
                 staticImageButton.Enabled = false;
                 startReadingButton.Enabled = false;
+                time_now = DateTime.Now.ToString();
                 spikeDetectionWorker.RunWorkerAsync();
             }
         }
@@ -855,9 +854,9 @@ namespace ToolConnect
                     else
                         system_format = "MCS60";
                 }
-                // The phase label is cut at the position of the last backslash in the experiment
-                // path, so it keeps the text from there to the end of the phase path.
-                string temp_phase = exp3.Substring(exp2.LastIndexOf("\\") );
+                // The phase label is cut at the position of the last directory separator in the
+                // experiment path, so it keeps the text from there to the end of the phase path.
+                string temp_phase = exp3.Substring(exp2.LastIndexOf(Path.DirectorySeparatorChar));
                 selectPhaseList.Items.Add(temp_phase);
             }
         }

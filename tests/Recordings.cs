@@ -1,0 +1,110 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using ToolConnect;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ToolConnect.Tests
+{
+    /// <summary>
+    /// An experiments folder made once by make_recordings.py (Debian's python3 with h5py).
+    /// </summary>
+    public sealed class Recordings : IDisposable
+    {
+        public readonly string Dir;
+        private readonly string root;
+
+        public Recordings()
+        {
+            root = Path.Combine(Path.GetTempPath(), "toolconnect-" + Guid.NewGuid().ToString("N"));
+            Dir = Path.Combine(root, "experiments");
+            string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "make_recordings.py");
+            ProcessStartInfo start = new ProcessStartInfo("/usr/bin/python3", "\"" + script + "\" \"" + Dir + "\"");
+            start.UseShellExecute = false;
+            start.RedirectStandardError = true;
+            using (Process python = Process.Start(start))
+            {
+                string error = python.StandardError.ReadToEnd();
+                python.WaitForExit();
+                Assert.True(python.ExitCode == 0, error);
+            }
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
+    [CollectionDefinition("recordings")]
+    public class RecordingsCollection : ICollectionFixture<Recordings> { }
+
+    /// <summary>
+    /// The RawData window as Program opens it, driven through its private handlers by reflection.
+    /// </summary>
+    public static class Window
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        public static RawData Open(string experiments)
+        {
+            RawData window = new RawData();
+            window.address = experiments;
+            window.form = window;
+            Call(window, "granger_Load", null, EventArgs.Empty);
+            return window;
+        }
+
+        /// <summary>
+        /// Selects the experiment and its first phase, then reads the recording as the read
+        /// button's worker does.
+        /// </summary>
+        public static RawData Read(string experiments, string experiment)
+        {
+            RawData window = Open(experiments);
+            Get<CheckedListBox>(window, "selectExperimentList").SelectedItem = experiment;
+            CheckedListBox phases = Get<CheckedListBox>(window, "selectPhaseList");
+            phases.SelectedIndex = 0;
+            window.phase = phases.SelectedItem.ToString();
+            Call(window, "backgroundWorkerReadData_DoWork", null, null);
+            Call(window, "readingDataWorker_RunWorkerCompleted", null, null);
+            return window;
+        }
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, Members).Invoke(target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        public static void Click(object target, string handler)
+        {
+            Call(target, handler, null, EventArgs.Empty);
+        }
+
+        public static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, Members).GetValue(target);
+        }
+
+        public static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, Members).SetValue(target, value);
+        }
+
+        public static void Type(object target, string textBox, string text)
+        {
+            Get<TextBox>(target, textBox).Text = text;
+        }
+    }
+}

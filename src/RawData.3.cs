@@ -1009,6 +1009,8 @@ namespace ToolConnect
 
             int start_samp = nsamples_end;
             nsamples_end = start_samp + samples_for_one_milli;
+            // The next timestamp not yet drawn; one read past a frame is kept for the next frame.
+            long dat = -1;
 
             while ((is_stopped == 0) && (nsamples_end < end_samp))
             {
@@ -1031,15 +1033,11 @@ namespace ToolConnect
                 }
                 try
                 {
-                    long dat = 0;
-
-
                     if (outputFormatTextBox.Checked)
                     {
-                        // Reads timestamps in order while they fall inside this frame. The first
-                        // one past the frame has already been read and is lost, so a spike just
-                        // after a frame edge is missed in the next frame.
-                        dat = int.Parse(El_k2_txt.ReadLine());
+                        // Reads timestamps in order while they fall inside this frame; those
+                        // before it are skipped.
+                        while (dat < start_samp) dat = int.Parse(El_k2_txt.ReadLine());
                         while (dat >= start_samp && dat < nsamples_end)
                         {
 
@@ -1050,7 +1048,7 @@ namespace ToolConnect
                     else
                     {
 
-                        dat = El_kn.ReadInt32();
+                        while (dat < start_samp) dat = El_kn.ReadInt32();
                         while (dat >= start_samp && dat < nsamples_end)
                         {
                             spikes[dat - start_samp] = 1;
@@ -1083,10 +1081,9 @@ namespace ToolConnect
                 try
                 {
 
-                    long dat = 0;
                     if (outputFormatTextBox.Checked)
                     {
-                        dat = int.Parse(El_k2_txt.ReadLine());
+                        while (dat < start_samp) dat = int.Parse(El_k2_txt.ReadLine());
 
                         while (dat >= start_samp && dat < nsamples_end)
                         {
@@ -1096,7 +1093,7 @@ namespace ToolConnect
                     }
                     else
                     {
-                        dat = El_kn.ReadInt32();
+                        while (dat < start_samp) dat = El_kn.ReadInt32();
                         // In binary mode the lower bound is strict, unlike the text branch, so a
                         // spike exactly at start_samp is not marked.
                         while (dat > start_samp && dat < nsamples_end)

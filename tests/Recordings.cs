@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ToolConnect;
@@ -90,6 +91,28 @@ namespace ToolConnect.Tests
         public static void Click(object target, string handler)
         {
             Call(target, handler, null, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Runs spike detection as the button's worker does, then its completion.
+        /// </summary>
+        public static void Detect(RawData window)
+        {
+            Call(window, "backgroundWorkerSpikeDetection_DoWork", null, null);
+            Call(window, "spikeDetectionWorker_RunWorkerCompleted", null, null);
+        }
+
+        /// <summary>
+        /// The values of a spike-time file of the selected phase: int32 values (.bin) or lines
+        /// (.txt).
+        /// </summary>
+        public static int[] SpikeFile(RawData window, string name)
+        {
+            string path = Path.Combine(window.address + "_timestamps" + window.phase, name);
+            if (path.EndsWith(".txt"))
+                return File.ReadAllLines(path).Select(int.Parse).ToArray();
+            byte[] bytes = File.ReadAllBytes(path);
+            return Enumerable.Range(0, bytes.Length / 4).Select(i => BitConverter.ToInt32(bytes, 4 * i)).ToArray();
         }
 
         public static T Get<T>(object target, string field)

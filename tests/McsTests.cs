@@ -1,0 +1,142 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using System.ComponentModel;
+using System.Windows.Forms.DataVisualization.Charting;
+using Xunit;
+
+namespace ToolConnect.Tests
+{
+    /// <summary>
+    /// Plotting, playback and spike detection on the MCS recording: electrode 23 has spikes at
+    /// SPIKES, electrode 54 at three samples, electrode 78 is much noisier than the rest.
+    /// </summary>
+    [Collection("recordings")]
+    public class McsTests
+    {
+        private static readonly int[] SPIKES = { 4020, 12500, 21020, 30260, 41020, 50500, 59740, 70020, 81500, 93020 };
+        private readonly RawData window;
+
+        public McsTests(Recordings recordings)
+        {
+            window = Window.Read(recordings.Dir, "MCS_exp");
+            Window.Get<ListBox>(window, "listBoxChannels").SelectedItem = 23;
+        }
+
+        private double[] Trace(int label)
+        {
+            return Window.Get<double[][]>(window, "data_array_converted")[Window.Get<int[]>(window, "multi_index")[label]];
+        }
+
+        private Chart Chart(string name)
+        {
+            return Window.Get<Chart>(window, name);
+        }
+
+        [Fact]
+        public void TheStaticImageDrawsTheIntervalOfTheElectrodeInTheChosenColourAndWidth()
+        {
+            Window.Click(window, "redToolStripMenuItem1_Click");
+            Window.Click(window, "ptToolStripMenuItem5_Click");
+            Window.Type(window, "startIntervalTextBox", "400");
+            Window.Type(window, "endIntervalTextBox", "500");
+            Window.Click(window, "staticImageButton_Click");
+
+            Series signal = Chart("chart1").Series.Single();
+            Assert.Equal(Trace(23).Skip(4000).Take(1000), signal.Points.Select(p => p.YValues[0]));
+            Assert.Equal(400, signal.Points[0].XValue, 9);
+            Assert.Equal(Color.Red, signal.Color);
+            Assert.Equal(3, signal.BorderWidth);
+        }
+
+        [Fact]
+        public void TheThresholdViewDrawsTheSignalAndMarksTheIntervalEnds()
+        {
+            Window.Click(window, "manualThreshComputStripMenuItem_Click");
+            Window.Type(window, "threshIntStartTextBox", "1");
+            Window.Type(window, "threshIntEndTextBox", "2");
+            Window.Click(window, "viewThreshButton_Click");
+
+            // The signal runs 0.2 s past each end of the interval.
+            Chart chart1 = Chart("chart1");
+            Assert.Equal(3, chart1.Series.Count);
+            Assert.Equal(Trace(23).Skip(8000).Take(14000), chart1.Series[0].Points.Select(p => p.YValues[0]));
+            Assert.Equal(new[] { 1000.0, 1000.0 }, chart1.Series[1].Points.Select(p => p.XValue));
+            Assert.Equal(new[] { 2000.0, 2000.0 }, chart1.Series[2].Points.Select(p => p.XValue));
+        }
+
+        [Theory]
+        [InlineData("sTDPToolStripMenuItem_Click", "autoThreshComputStripMenuItem_Click", false)]
+        [InlineData("pTSDToolStripMenuItem_Click", "manualThreshComputStripMenuItem_Click", true)]
+        public void SpikeDetectionWritesThePlantedSpikesOfEachElectrode(string algorithm, string threshold, bool text)
+        {
+            Window.Click(window, algorithm);
+            Window.Click(window, threshold);
+            Window.Get<CheckBox>(window, "outputFormatTextBox").Checked = text;
+            Window.Detect(window);
+
+            string extension = text ? ".txt" : ".bin";
+            int[] written = new[] { 100000, SPIKES.Length }.Concat(SPIKES.Select(s => s + 1)).Concat(new[] { 0 }).ToArray();
+            Assert.Equal(written, Window.SpikeFile(window, "Ch_23" + extension));
+            Assert.Equal(new[] { 100000, 3, 25021, 55021, 85021, 0 }, Window.SpikeFile(window, "Ch_54" + extension));
+            Assert.Equal(new[] { 100000, 0, 0 }, Window.SpikeFile(window, "Ch_12" + extension));
+            Assert.Equal(60, System.IO.Directory.GetFiles(window.address + "_timestamps" + window.phase, "*" + extension).Length);
+        }
+
+        [Fact]
+        public void TheControlTestExcludesTheNoisyChannel()
+        {
+            Window.Get<CheckBox>(window, "runControlTestCheckBox").Checked = true;
+            Window.Detect(window);
+
+            double[] thresholds = Window.Get<double[]>(window, "sd_threshold_values");
+            Assert.Equal(0, thresholds[Window.Get<int[]>(window, "multi_index")[78]]);
+            Assert.Equal(59, thresholds.Count(t => t > 0));
+            Assert.Equal("excluded channels:[ 78]", Window.Get<Label>(window, "excludedChLabel").Text);
+            Assert.Equal(new[] { 100000, 0, 0 }, Window.SpikeFile(window, "Ch_78.bin"));
+        }
+
+        [Fact]
+        public void TheRasterMarksTheElectrodesSpikesAndItsThreshold()
+        {
+            Window.Detect(window);
+            Window.Type(window, "endIntervalTextBox", "0");
+            Window.Call(window, "backgroundWorkerRasterPlot_DoWork", null, null);
+
+            Series raster = Chart("raster").Series.Single();
+            Assert.Equal(99999, raster.Points.Count);
+            Assert.Equal(SPIKES.Select(s => Math.Round((s + 1) * 0.1, 6)), raster.Points.Where(p => p.YValues[0] == 1).Select(p => Math.Round(p.XValue, 6)));
+            double threshold = Window.Get<double[]>(window, "sd_threshold_values")[Window.Get<int[]>(window, "multi_index")[23]];
+            Assert.Equal(new[] { threshold, -threshold }, Chart("chart1").Series.Skip(1).Select(s => s.Points[0].YValues[0]));
+        }
+
+        [Fact]
+        public void PlaybackDrawsItsLastFrameAndWithSpikesLoadedTheirRaster()
+        {
+            Window.Get<TrackBar>(window, "trackBarSpeed").Value = 9;
+            Window.Click(window, "trackBarSpeed_Scroll");
+            Window.Type(window, "endIntervalTextBox", "100");
+            Window.Call(window, "backgroundWorkerPlayData_DoWork", null, null);
+
+            // Frames of 20 ms: the last whole frame before 100 ms is 60-80 ms.
+            Series frame = Chart("chart1").Series.Single();
+            Assert.Equal(Trace(23).Skip(600).Take(200), frame.Points.Select(p => p.YValues[0]));
+
+            // Played again from the static image's start, with the spikes of the detection.
+            Window.Detect(window);
+            Window.Type(window, "startIntervalTextBox", "1200");
+            Window.Type(window, "endIntervalTextBox", "1255");
+            Window.Click(window, "staticImageButton_Click");
+            Window.Click(window, "playDataButton_Click");
+            BackgroundWorker player = Window.Get<BackgroundWorker>(window, "playRawAndSpikesWorker");
+            while (player.IsBusy)
+                Application.DoEvents();
+
+            // The last frame is the rest after 1240 ms, holding the second spike.
+            Series spikes = Chart("raster").Series.Single();
+            Assert.Equal(Trace(23).Skip(12400).Take(150), Chart("chart1").Series.Single().Points.Select(p => p.YValues[0]));
+            Assert.Equal(new[] { 1250.1 }, spikes.Points.Where(p => p.YValues[0] == 1).Select(p => Math.Round(p.XValue, 6)));
+        }
+    }
+}

@@ -112,6 +112,36 @@ namespace ToolConnect.Tests
         }
 
         [Fact]
+        public void TheNetworkWindowDrawsTheActiveChannelsAndTheirIntervals()
+        {
+            // The control test leaves the noisy electrode 78 without spikes.
+            Window.Get<CheckBox>(window, "runControlTestCheckBox").Checked = true;
+            Window.Detect(window);
+            Window.Type(window, "mfrTextBox", "0.5");
+            Window.Type(window, "endIntervalTextBox", "0");
+            Window.Click(window, "networkRasterButton_Click");
+            Form2 network = Application.OpenForms.OfType<Form2>().Single();
+            try
+            {
+                Chart[] charts = network.Controls.OfType<Chart>().ToArray();
+                // Electrode 23 fires at 1 Hz; 54, at 0.3 Hz, is under the 0.5 Hz minimum.
+                DataPoint[] raster = charts[0].Series[0].Points.ToArray();
+                Assert.Equal(SPIKES.Select(s => Math.Round((s + 1) * 0.1, 6)), raster.Select(p => Math.Round(p.XValue, 6)));
+                Assert.All(raster, p => Assert.Equal(23, p.YValues[0]));
+
+                int[] bins = new int[100];
+                for (int i = 1; i < SPIKES.Length; i++)
+                    if (SPIKES[i] - SPIKES[i - 1] < 10000)
+                        bins[(SPIKES[i] - SPIKES[i - 1]) / 100]++;
+                Assert.Equal(bins, charts[1].Series[0].Points.Select(p => (int)p.YValues[0]));
+            }
+            finally
+            {
+                network.Close();
+            }
+        }
+
+        [Fact]
         public void PlaybackDrawsItsLastFrameAndWithSpikesLoadedTheirRaster()
         {
             Window.Get<TrackBar>(window, "trackBarSpeed").Value = 9;

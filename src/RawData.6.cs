@@ -73,7 +73,7 @@ namespace ToolConnect
 
         private void granger_Resize(object sender, EventArgs e)
         {
-            if (chart1.Right > ClientSize.Width)
+            if (IsHandleCreated && chart1.Right > ClientSize.Width)
                 chart1.Width = Math.Max(0, ClientSize.Width - chart1.Left);
         }
     }

@@ -241,10 +241,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
     {
         internal Chart Owner;
 
-        public ChartArea() : this("") { }
-        public ChartArea(string name)
+        public ChartArea()
         {
-            Name = name;
+            Name = "";
             AxisX = new Axis(this);
             AxisY = new Axis(this);
             InnerPlotPosition = new ElementPosition(this);
@@ -271,7 +270,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public float Y { get { return y; } set { y = value; Set(); } }
         public float Width { get { return width; } set { width = value; Set(); } }
         public float Height { get { return height; } set { height = value; Set(); } }
-        public bool Auto { get { return auto; } set { auto = value; area.Changed(); } }
+        internal bool Auto { get { return auto; } }
 
         void Set() { auto = false; area.Changed(); }
     }
@@ -354,7 +353,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class DataPoint
     {
-        public DataPoint() { YValues = new double[] { 0 }; }
         public DataPoint(double xValue, double yValue) { XValue = xValue; YValues = new double[] { yValue }; }
         public double XValue { get; set; }
         public double[] YValues { get; set; }
@@ -413,13 +411,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
     {
         readonly Chart chart;
         internal ChartAreaCollection(Chart chart) { this.chart = chart; }
-
-        public ChartArea Add(string name)
-        {
-            var a = new ChartArea(name);
-            Add(a);
-            return a;
-        }
 
         // By name; null when there is none.
         public ChartArea this[string name]

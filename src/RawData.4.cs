@@ -118,11 +118,7 @@ namespace ToolConnect
                 // resets to sample 5000.
                 int curr_bin = (int)(start * fs * 0.001);
                 nsamples_end = curr_bin;
-                if (flag_for_raster == 1)
-                {
-                    electrode_kn.Dispose();
-                    El_kn.Close();
-                }
+                electrode_kn?.Close();
             }
             stopButton.Enabled = false;
             pauseButton.Enabled = false;
@@ -146,18 +142,10 @@ namespace ToolConnect
                 double.TryParse(startIntervalTextBox.Text, out start);
                 int curr_bin = (int)(start * fs * 0.001);
                 nsamples_end = curr_bin;
-                // The output format selects which spike file writer was opened for playback and
-                // must be closed.
-                if (outputFormatTextBox.Checked)
-                {
-                    electrode_kn.Dispose();
-                    El_k2_txt.Close();
-                } else {
-                    electrode_kn.Dispose();
-                    El_kn.Close();
-                }
-                electrode_kn.Close();
             }
+            // The spike file that play opened is closed at every end, pause included, whichever
+            // reader wraps it; a play after pause opens it again.
+            electrode_kn.Close();
             stopButton.Enabled = false;
             pauseButton.Enabled = false;
             playDataButton.Enabled = true;

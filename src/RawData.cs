@@ -193,13 +193,8 @@ namespace ToolConnect
                 startIntervalTextBox.Enabled = true;
                 endIntervalTextBox.Enabled = true;
 
-                // The raster flag is used as the sign that the binary spike reader is open; the
-                // text reader opened by play is not closed here.
-                if (flag_for_raster == 1)
-                {
-                    El_kn.Dispose();
-                    electrode_kn.Close();
-                }
+                // Closes the spike file that play opened, whichever reader wraps it.
+                electrode_kn?.Close();
             }
         }
         private void pauseButton_Click(object sender, EventArgs e)

@@ -142,31 +142,73 @@ namespace ToolConnect.Tests
         }
 
         [Fact]
-        public void PlaybackDrawsItsLastFrameAndWithSpikesLoadedTheirRaster()
+        public void PlaybackDrawsItsLastFrameAlsoAfterARasterWasShown()
         {
+            // A raster was shown, then picking the phase again forgets the spikes until detection.
+            Window.Detect(window);
+            Window.Click(window, "rasterPlotButtonStatic_Click");
+            Finish("backgroundWorkerRasterPlot");
+            Window.Click(window, "selectedPhase_SelectedIndexChanged");
+            Window.Call(window, "backgroundWorkerReadData_DoWork", null, null);
+            Window.Call(window, "readingDataWorker_RunWorkerCompleted", null, null);
+            Window.Get<ListBox>(window, "listBoxChannels").SelectedItem = 23;
+
             Window.Get<TrackBar>(window, "trackBarSpeed").Value = 9;
             Window.Click(window, "trackBarSpeed_Scroll");
             Window.Type(window, "endIntervalTextBox", "100");
-            Window.Call(window, "backgroundWorkerPlayData_DoWork", null, null);
+            Window.Click(window, "playDataButton_Click");
+            Finish("playDataWorker");
 
             // Frames of 20 ms: the last whole frame before 100 ms is 60-80 ms.
             Series frame = Chart("chart1").Series.Single();
             Assert.Equal(Trace(23).Skip(600).Take(200), frame.Points.Select(p => p.YValues[0]));
+        }
 
-            // Played again from the static image's start, with the spikes of the detection.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void PlaybackWithSpikesResumesAfterPauseAndStops(bool text)
+        {
+            Window.Get<CheckBox>(window, "outputFormatTextBox").Checked = text;
             Window.Detect(window);
+            Window.Click(window, "rasterPlotButtonStatic_Click");
+            Finish("backgroundWorkerRasterPlot");
+            // Frames of 20 ms shown for 200 ms each, from the static image's start.
+            Window.Get<TrackBar>(window, "trackBarSpeed").Value = 4;
+            Window.Click(window, "trackBarSpeed_Scroll");
             Window.Type(window, "startIntervalTextBox", "1200");
             Window.Type(window, "endIntervalTextBox", "1255");
             Window.Click(window, "staticImageButton_Click");
+
             Window.Click(window, "playDataButton_Click");
-            BackgroundWorker player = Window.Get<BackgroundWorker>(window, "playRawAndSpikesWorker");
-            while (player.IsBusy)
-                Application.DoEvents();
+            // Paused in the first frame, before the spike at 1250.1 ms.
+            Window.Click(window, "pauseButton_Click");
+            Finish("playRawAndSpikesWorker");
+            Series spikes = Chart("raster").Series.Single();
+            Assert.DoesNotContain(spikes.Points, p => p.YValues[0] == 1);
 
             // The last frame is the rest after 1240 ms, holding the second spike.
-            Series spikes = Chart("raster").Series.Single();
+            Window.Click(window, "playDataButton_Click");
+            Finish("playRawAndSpikesWorker");
+            spikes = Chart("raster").Series.Single();
             Assert.Equal(Trace(23).Skip(12400).Take(150), Chart("chart1").Series.Single().Points.Select(p => p.YValues[0]));
             Assert.Equal(new[] { 1250.1 }, spikes.Points.Where(p => p.YValues[0] == 1).Select(p => Math.Round(p.XValue, 6)));
+
+            // After stop, the spike file is held open by no reader.
+            Window.Click(window, "stopButton_Click");
+            string file = System.IO.Path.Combine(window.address + "_timestamps" + window.phase, "Ch_23" + (text ? ".txt" : ".bin"));
+            using (new System.IO.FileStream(file, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None)) { }
+        }
+
+        /// <summary>
+        /// Pumps the window's messages until the worker and its completion are done.
+        /// </summary>
+        private void Finish(string worker)
+        {
+            BackgroundWorker running = Window.Get<BackgroundWorker>(window, worker);
+            while (running.IsBusy)
+                Application.DoEvents();
+            Application.DoEvents();
         }
     }
 }

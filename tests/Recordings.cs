@@ -125,6 +125,28 @@ namespace ToolConnect.Tests
             target.GetType().GetField(field, Members).SetValue(target, value);
         }
 
+        /// <summary>
+        /// Runs a step that should show a message box, closes the box as a user would, and gives
+        /// its caption, or null when no box was shown.
+        /// </summary>
+        public static string Message(Action step)
+        {
+            string caption = null;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (box == null) return;
+                    caption = box.Text;
+                    box.Close();
+                };
+                timer.Start();
+                step();
+            }
+            return caption;
+        }
+
         public static void Type(object target, string textBox, string text)
         {
             Get<TextBox>(target, textBox).Text = text;

@@ -906,6 +906,9 @@ namespace ToolConnect
                 // playback then stops at once.
                 double.TryParse(endIntervalTextBox.Text, out end_sec);
                 int end_samp = (int)(fs * end_sec*.001 );
+                // The end is capped at the last sample.
+                if (end_samp >= number_samples)
+                    end_samp = (int)number_samples - 1;
 
                 double pos = 20;
                 double.TryParse(textBoxSpeed.Text, out pos);
@@ -1078,6 +1081,12 @@ namespace ToolConnect
                 double[] istanti = new double[dims];
                 double[] spikes = new double[dims];
                 double rate = 1000 / fs; //rate espresso in ms
+                for (int i = start_samp; i < nsamples_end; i++)
+                {
+                    samples[i - start_samp] = (data[i]);
+                    istanti[i - start_samp] = (i * rate);
+
+                }
                 try
                 {
 
@@ -1102,13 +1111,6 @@ namespace ToolConnect
                             spikes[dat - start_samp] = 1;
                             dat = El_kn.ReadInt32();
                         }
-
-                    }
-
-                    for (int i = start_samp; i < nsamples_end; i++)
-                    {
-                        samples[i - start_samp] = (data[i]);
-                        istanti[i - start_samp] = (i * rate);
 
                     }
                 }

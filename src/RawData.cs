@@ -185,9 +185,10 @@ namespace ToolConnect
                 selectPhaseList.Enabled = true;
                 pauseButton.Enabled = false;
                 playDataButton.Enabled = true;
-                int num_miliseconds = Int32.Parse(startIntervalTextBox.Text);
+                double num_miliseconds = 0;
+                double.TryParse(startIntervalTextBox.Text, out num_miliseconds);
                 // After stop, playing starts again from the start of the interval box (ms
-                // converted to samples); a typed value that is not a number throws here.
+                // converted to samples); a typed value that is not a number counts as 0.
                 int samples_for_miliseconds = (int)(num_miliseconds * fs * 0.001);
                 nsamples_end = samples_for_miliseconds;
                 startIntervalTextBox.Enabled = true;
@@ -314,12 +315,19 @@ namespace ToolConnect
                     samples_for_miliseconds = 0;
                     end_samples_for_miliseconds = (int)(number_samples - 1);
                 }
-                // The window is kept no longer than the recording, and the end box is rewritten in
-                // ms so it shows the end actually used.
-                if (end_samples_for_miliseconds - samples_for_miliseconds > (int)(number_samples - 1))
+                // The end is kept inside the recording, and the end box is rewritten in ms so it
+                // shows the end actually used.
+                if (end_samples_for_miliseconds > (int)(number_samples - 1))
                 {
-                    end_samples_for_miliseconds = samples_for_miliseconds + (int)(number_samples - 1);
+                    end_samples_for_miliseconds = (int)(number_samples - 1);
                     endIntervalTextBox.Text = Math.Floor((double)(end_samples_for_miliseconds / (fs * 0.001))).ToString();
+                }
+                // A window of zero samples (start equal to the end, or past the recording) cannot
+                // be plotted.
+                if (end_samples_for_miliseconds <= samples_for_miliseconds)
+                {
+                    MessageBox.Show("Insert a valid plot interval (start > end, or 0-0: whole signal)", "Plot Error", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
                 }
                 // Play and stop resume from nsamples_end, so it has to point at the start of what
                 // is on screen.
@@ -363,8 +371,7 @@ namespace ToolConnect
 
                 chart_max = half_util.Max();
                 chart_min = half_util.Min();
-                // The last x value sits at index length - 1, so a window of zero samples cannot be
-                // plotted.
+                // The last x value sits at index length - 1.
                 ManageChart(chart1, double_array, half_util, double_array[0], double_array[end_samples_for_miliseconds - samples_for_miliseconds - 1]);
                 if (sender != null)
                     this.ResumeLayout();
@@ -400,10 +407,15 @@ namespace ToolConnect
                 end_samples_for_miliseconds = (int)(number_samples - 1);
             }
             else
-                if (end_samples_for_miliseconds - samples_for_miliseconds > (int)(number_samples - 1))
+                if (end_samples_for_miliseconds > (int)(number_samples - 1))
             {
-                end_samples_for_miliseconds = samples_for_miliseconds + (int)(number_samples - 1);
+                end_samples_for_miliseconds = (int)(number_samples - 1);
                 endIntervalTextBox.Text = Math.Floor((double)(end_samples_for_miliseconds / (fs * 0.001))).ToString();
+            }
+            if (end_samples_for_miliseconds <= samples_for_miliseconds)
+            {
+                MessageBox.Show("Insert a valid plot interval (start > end, or 0-0: whole signal)", "Plot Error", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
             // finestra di plotting al più 10 sec per APS
             if (end_samples_for_miliseconds - samples_for_miliseconds > 10 * fs)
@@ -425,7 +437,7 @@ namespace ToolConnect
                 sel_channel = (int.Parse(temp_elec1.Substring(0, temp_elec1.LastIndexOf(","))) - 1) * 64 + int.Parse(temp_elec1.Substring(temp_elec1.LastIndexOf(",") + 1)) - 1;
 
 
-                if (sel_channel < 1 || sel_channel > 4095) // devi fare una if: se rimuovi qui l'if non ci sarebbero più certi controlli
+                if (sel_channel < 0 || sel_channel > 4095) // devi fare una if: se rimuovi qui l'if non ci sarebbero più certi controlli
                 {
                     MessageBox.Show("APS electrode format error: > 4096!",
                         "Electrode error", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -536,8 +548,10 @@ namespace ToolConnect
                 DisableControls(this);
             }
             // RunWorkerAsync returns at once, so for APS the controls are enabled again right
-            // after they are disabled, not when the raster is done.
-            backgroundWorkerRasterPlot.RunWorkerAsync();
+            // after they are disabled, not when the raster is done; a click while the raster is
+            // still drawn is ignored.
+            if (!backgroundWorkerRasterPlot.IsBusy)
+                backgroundWorkerRasterPlot.RunWorkerAsync();
             if (system_format == "APS")
             {
                 EnableControls(this);
@@ -568,12 +582,14 @@ namespace ToolConnect
                 {
                     MessageBox.Show("Insert a valid plot interval: max 15s at insert!)", "Plot Error", 
                         System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    this.ResumeLayout();
                     return;
                 }
             }
-            if (num1_sng < 0 || num2_sng > ((number_samples - 1) / fs))
+            if (num1_sng < 0 || num1_sng > num2_sng || num2_sng > ((number_samples - 1) / fs))
             {
                 MessageBox.Show("Insert a valid plot interval: smaller than available recording length!", "Plot Error", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                this.ResumeLayout();
             }
             else
             {
@@ -600,15 +616,15 @@ namespace ToolConnect
                         
                         string temp_elec1 = textBoxElectrodeAPS.Text;
                         // Same "row,column" mapping as the static plot: "1,1" gives 0 and "64,64"
-                        // gives 4095, so the range check that follows rejects the first electrode
-                        // as well as anything past the grid.
+                        // gives 4095; the range check that follows rejects anything off the grid.
                         sel_channel = (int.Parse(temp_elec1.Substring(0, temp_elec1.LastIndexOf(","))) - 1) * 64 + int.Parse(temp_elec1.Substring(temp_elec1.LastIndexOf(",") + 1)) - 1;
 
 
-                        if (sel_channel < 1 || sel_channel > 4095) // devi fare una if: se rimuovi qui l'if non ci sarebbero più certi controlli
+                        if (sel_channel < 0 || sel_channel > 4095) // devi fare una if: se rimuovi qui l'if non ci sarebbero più certi controlli
                         {
                             MessageBox.Show("APS electrode format error: > 4096!",
                                 "Electrode error", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            this.ResumeLayout();
                             return;
                         }
                     }
@@ -617,6 +633,7 @@ namespace ToolConnect
                         // ora vuol dire che non c'è niente nelle dspinbox per colonna e riga
                         MessageBox.Show("APS electrode selection error!",
                             "Electrode error", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        this.ResumeLayout();
                         return;
                     }
                     DisableControls(this);
@@ -634,6 +651,7 @@ namespace ToolConnect
                         {
                             MessageBox.Show("wrong electrode's id in input!",
                                 "Electrode error", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            this.ResumeLayout();
                             return;
                         }
                 }
@@ -702,6 +720,7 @@ namespace ToolConnect
             if (fs < 100) // basterebbe fare fs>100 perchè abbiamo già condizionato per cui l'utente debba inserire un dato strettamente positivo
             {
                 MessageBox.Show("too small (invalid) frequency of sampling, plese insert a new value!", "Insert Data Error", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
 
 

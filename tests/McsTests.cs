@@ -51,6 +51,33 @@ namespace ToolConnect.Tests
         }
 
         [Fact]
+        public void TheStaticImageKeepsItsWindowInsideTheRecording()
+        {
+            // An end past the 10 s recording is cut to its last sample.
+            Window.Type(window, "startIntervalTextBox", "5000");
+            Window.Type(window, "endIntervalTextBox", "12000");
+            Window.Click(window, "staticImageButton_Click");
+            Assert.Equal(Trace(23).Skip(50000).Take(49999), Chart("chart1").Series.Single().Points.Select(p => p.YValues[0]));
+            Assert.Equal("9999", Window.Get<TextBox>(window, "endIntervalTextBox").Text);
+
+            // No window at all is refused with a message.
+            foreach (string[] interval in new[] { new[] { "400", "400" }, new[] { "12000", "13000" } })
+            {
+                Window.Type(window, "startIntervalTextBox", interval[0]);
+                Window.Type(window, "endIntervalTextBox", interval[1]);
+                Assert.Equal("Plot Error", Window.Message(() => Window.Click(window, "staticImageButton_Click")));
+            }
+        }
+
+        [Fact]
+        public void TheThresholdViewRefusesAnIntervalThatEndsBeforeItStarts()
+        {
+            Window.Type(window, "threshIntStartTextBox", "3");
+            Window.Type(window, "threshIntEndTextBox", "1");
+            Assert.Equal("Plot Error", Window.Message(() => Window.Click(window, "viewThreshButton_Click")));
+        }
+
+        [Fact]
         public void TheThresholdViewDrawsTheSignalAndMarksTheIntervalEnds()
         {
             Window.Click(window, "manualThreshComputStripMenuItem_Click");
@@ -142,10 +169,22 @@ namespace ToolConnect.Tests
         }
 
         [Fact]
+        public void TheNetworkWindowStaysClosedUnderASamplingRateOf100()
+        {
+            // As a recording sampled at 50 Hz sets it.
+            Window.Set(window, "fs", 50.0);
+            Window.Type(window, "mfrTextBox", "0.5");
+            Assert.Equal("Insert Data Error", Window.Message(() => Window.Click(window, "networkRasterButton_Click")));
+            Assert.Empty(Application.OpenForms.OfType<Form2>());
+        }
+
+        [Fact]
         public void PlaybackDrawsItsLastFrameAlsoAfterARasterWasShown()
         {
             // A raster was shown, then picking the phase again forgets the spikes until detection.
             Window.Detect(window);
+            Window.Click(window, "rasterPlotButtonStatic_Click");
+            // A second click while the raster is drawn is ignored.
             Window.Click(window, "rasterPlotButtonStatic_Click");
             Finish("backgroundWorkerRasterPlot");
             Window.Click(window, "selectedPhase_SelectedIndexChanged");
@@ -162,6 +201,18 @@ namespace ToolConnect.Tests
             // Frames of 20 ms: the last whole frame before 100 ms is 60-80 ms.
             Series frame = Chart("chart1").Series.Single();
             Assert.Equal(Trace(23).Skip(600).Take(200), frame.Points.Select(p => p.YValues[0]));
+
+            // Stop goes back to the start box, which may hold a fraction of a ms.
+            Window.Type(window, "startIntervalTextBox", "9900.5");
+            Window.Click(window, "stopButton_Click");
+            Assert.Equal(99005, Window.Get<int>(window, "nsamples_end"));
+
+            // An end past the recording plays up to its last whole frame, 9980.5 to 9999.9 ms
+            // being less than one.
+            Window.Type(window, "endIntervalTextBox", "10100");
+            Window.Set(window, "is_stopped", 0); // as play sets it
+            Window.Call(window, "backgroundWorkerPlayData_DoWork", null, null);
+            Assert.Equal(Trace(23).Skip(99605).Take(200), Chart("chart1").Series.Single().Points.Select(p => p.YValues[0]));
         }
 
         [Theory]

@@ -256,9 +256,9 @@ namespace ToolConnect
                                 else { continue; }
 
                                 // Tolerance is a fraction of max. Example: max 80, tollerance 0.1
-                                // gives a limit of 88. With a negative max the limit moves toward
-                                // zero, e.g. max -80 gives -88.
-                                if (valore > max + tollerance * max) //cerco tutti i punti
+                                // gives a limit of 88. With a negative max the samples below the
+                                // limit count, e.g. max -80 gives -88.
+                                if (max >= 0 ? valore > max + tollerance * max : valore < max + tollerance * max) //cerco tutti i punti
                                 {
                                     counts = counts + 1;
                                 }

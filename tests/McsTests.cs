@@ -111,9 +111,18 @@ namespace ToolConnect.Tests
             Assert.Equal(60, System.IO.Directory.GetFiles(window.address + "_timestamps" + window.phase, "*" + extension).Length);
         }
 
-        [Fact]
-        public void TheControlTestExcludesTheNoisyChannel()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheControlTestExcludesTheNoisyChannel(bool interval)
         {
+            if (interval)
+            {
+                // The reference is electrode 23, whose largest extreme is a negative spike.
+                Window.Click(window, "manualThreshComputStripMenuItem_Click");
+                Window.Type(window, "threshIntStartTextBox", "1");
+                Window.Type(window, "threshIntEndTextBox", "2");
+            }
             Window.Get<CheckBox>(window, "runControlTestCheckBox").Checked = true;
             Window.Detect(window);
 

@@ -176,8 +176,8 @@ namespace ToolConnect
                     }
                     catch { }
                     
-                    // Sized for the whole interval, but only nonzero samples are written; the
-                    // unused tail stays 0 and still goes into the SD.
+                    // Sized for the whole interval, but only nonzero samples are written; it is
+                    // cleared for each channel, so the unused tail is 0 and still goes into the SD.
                     double[] values = new double[(end_samples - start_samples)];
                     double appo = 0;                    
 
@@ -186,6 +186,7 @@ namespace ToolConnect
                         for (int ch = 0; ch < channels; ch++)
                         {
                             data = data_array_converted[ch];
+                            Array.Clear(values, 0, values.Length);
 
                             for (int i = 0, j = start_samples; j < end_samples; j++)
                             {

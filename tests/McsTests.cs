@@ -133,6 +133,27 @@ namespace ToolConnect.Tests
             Assert.Equal(new[] { 100000, 0, 0 }, Window.SpikeFile(window, "Ch_78.bin"));
         }
 
+        [Theory]
+        [InlineData(false)]
+        public void ThresholdsOnAnIntervalTakeEachChannelsBlankedSamplesAsZeros(bool controlTest)
+        {
+            // Over the interval 1-2 s, electrode 54 is blanked whole and 55 in its second half.
+            Array.Clear(Trace(54), 10000, 10000);
+            Array.Clear(Trace(55), 15000, 5000);
+            Window.Click(window, "manualThreshComputStripMenuItem_Click");
+            Window.Type(window, "threshIntStartTextBox", "1");
+            Window.Type(window, "threshIntEndTextBox", "2");
+            Window.Get<CheckBox>(window, "runControlTestCheckBox").Checked = controlTest;
+            Window.Detect(window);
+
+            double[] thresholds = Window.Get<double[]>(window, "sd_threshold_values");
+            int[] index = Window.Get<int[]>(window, "multi_index");
+            Assert.Equal(0, thresholds[index[54]]);
+            double[] interval = Trace(55).Skip(10000).Take(10000).ToArray();
+            double mean = interval.Average();
+            Assert.Equal(6 * Math.Sqrt(interval.Sum(x => (x - mean) * (x - mean)) / (interval.Length - 1)), thresholds[index[55]], 9);
+        }
+
         [Fact]
         public void TheRasterMarksTheElectrodesSpikesAndItsThreshold()
         {

@@ -244,6 +244,7 @@ namespace ToolConnect
                         {
                             counts = 0;
                             data = data_array_converted[j];
+                            Array.Clear(values, 0, values.Length);
                             ii = 0;
                             double valore = 0;
                             for (int i = start_samples; i < end_samples; i++)

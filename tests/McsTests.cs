@@ -135,6 +135,7 @@ namespace ToolConnect.Tests
 
         [Theory]
         [InlineData(false)]
+        [InlineData(true)]
         public void ThresholdsOnAnIntervalTakeEachChannelsBlankedSamplesAsZeros(bool controlTest)
         {
             // Over the interval 1-2 s, electrode 54 is blanked whole and 55 in its second half.

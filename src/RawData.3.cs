@@ -500,6 +500,10 @@ namespace ToolConnect
 
 
                 }
+                HDF5DotNet.H5S.close(space2);
+                HDF5DotNet.H5D.close(d2);
+                HDF5DotNet.H5G.close(gp2);
+                HDF5DotNet.H5F.close(file2);
 
                 long totSamples = nr_windows * samples_per_win;
                 Parallel.For((int)0, (int)channels, (int ch) =>
@@ -672,6 +676,10 @@ namespace ToolConnect
                 }
                 );
             }
+            // The dataset stays open in ds; the space, group and file are no longer needed.
+            HDF5DotNet.H5S.close(space);
+            HDF5DotNet.H5G.close(gp);
+            HDF5DotNet.H5F.close(file);
         } //fine metodo APS
 
 

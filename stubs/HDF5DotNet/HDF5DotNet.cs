@@ -275,6 +275,12 @@ namespace HDF5DotNet
             return dims;
         }
 
+        public static void close(H5DataSpaceId spaceId)
+        {
+            Native.Start();
+            Native.Check(Native.H5Sclose(spaceId.Id), "H5S.close");
+        }
+
         public static H5DataSpaceId create_simple(int rank, long[] dims)
         {
             Native.Start();

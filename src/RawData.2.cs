@@ -509,7 +509,8 @@ namespace ToolConnect
                 // The group tree is walked breadth first. Each pass opens every queued path. A
                 // child that opens as a group is queued, and a child that fails to open is
                 // recorded as a dataset. The parent is removed from the queue after its first
-                // child, so the loop ends once only leaf groups have been emptied.
+                // child, or after its listing when it has none, so the loop ends once every group
+                // has been walked.
                 while (values1.Length != 0)
                 {
                     for (int i = 0; i < values1.Length; ++i)
@@ -540,6 +541,9 @@ namespace ToolConnect
                                 ++iw;
                             }
                         }
+                        // An empty group has no first child, so it is removed here.
+                        if (iw == 0)
+                            phases.Remove(values1[i].ToString());
                     }
                     values1 = phases.ToArray();
                 }
@@ -795,6 +799,9 @@ namespace ToolConnect
                                 ++iw;
                             }
                         }
+                        // An empty group has no first child, so it is removed here.
+                        if (iw == 0)
+                            phases.Remove(values1[i].ToString());
                     }
                     values1 = phases.ToArray();
                 }

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using Xunit;
 
 namespace ToolConnect.Tests
@@ -32,6 +34,31 @@ namespace ToolConnect.Tests
             Assert.Equal(0, trace.Average(), 1);
             Assert.InRange(trace[4020], -160, -140);
             Assert.InRange(trace[4000], -9, 9);
+        }
+
+        [Fact]
+        public void ReadingAGridRecordingWithAnEmptyGroupEndsWithItsStoredRateAndAllItsChannels()
+        {
+            RawData window = Window.Open(recordings.Dir);
+            Window.Get<CheckedListBox>(window, "selectExperimentList").SelectedItem = "MCS_grid_exp";
+            CheckedListBox phases = Window.Get<CheckedListBox>(window, "selectPhaseList");
+            phases.SelectedIndex = 0;
+            window.phase = phases.SelectedItem.ToString();
+            // The empty group /Data/Recording_0/EventStream must not keep the walk going.
+            Task reading = Task.Run(() => Window.Call(window, "backgroundWorkerReadData_DoWork", null, null));
+            Assert.True(reading.Wait(TimeSpan.FromSeconds(20)), "reading did not end");
+            Window.Call(window, "readingDataWorker_RunWorkerCompleted", null, null);
+
+            // SamplingRate is followed in the walk by StreamInfo, which must not reset the rate.
+            Assert.Equal(20000, Window.Get<double>(window, "fs"));
+            Assert.Equal("20000", Window.Get<TextBox>(window, "fsTextBox").Text);
+            // 64 channels labelled as the full 8 x 8 grid, 11 to 88.
+            Assert.Equal("MCS", Window.Get<string>(window, "system_format"));
+            Assert.Equal(64, Window.Get<int>(window, "number_of_channel"));
+            Assert.Equal(20000, Window.Get<long>(window, "number_samples"));
+            int[] labels = Window.Get<int[]>(window, "MEAMCS");
+            Assert.Equal(Enumerable.Range(1, 8).SelectMany(c => Enumerable.Range(1, 8).Select(r => c * 10 + r)), labels);
+            Assert.Equal(63, Window.Get<int[]>(window, "multi_index")[88]);
         }
 
         [Fact]

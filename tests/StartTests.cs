@@ -19,7 +19,7 @@ namespace ToolConnect.Tests
         {
             RawData window = Window.Open(recordings.Dir);
             CheckedListBox experiments = Window.Get<CheckedListBox>(window, "selectExperimentList");
-            Assert.Equal(new[] { "APS_exp", "MCS_exp" }, experiments.Items.Cast<string>().OrderBy(x => x));
+            Assert.Equal(new[] { "APS_exp", "MCS_exp", "MCS_grid_exp" }, experiments.Items.Cast<string>().OrderBy(x => x));
 
             experiments.SelectedItem = "MCS_exp";
             CheckedListBox phases = Window.Get<CheckedListBox>(window, "selectPhaseList");

@@ -16,6 +16,10 @@ Layout (experiments folder / experiment / one recording folder / phase folder / 
                              1 count = 59605e-12 V = 0.059605 uV.
     Each channel: DC offset MCS_DC_COUNTS counts, noise sd MCS_NOISE_UV uV (channel "78":
     MCS_NOISY_UV), plus the spikes of MCS_SPIKES.
+  <dir>/MCS_grid_exp/recording_1/phase_1/mcs_grid_recording.h5
+    As MCS_exp, but 64 channels of noise only, 1 s at GRID_FS (20 kHz), labelled as the full
+    8 x 8 grid "11".."88", and in Stream_0 also SamplingRate (double, 20000.0) and StreamInfo
+    (int32 0), which follows it in the walk; /Data/Recording_0/EventStream is an empty group.
   <dir>/APS_exp/recording_1/phase_1/aps_recording.brw   (HDF5; "brw" in the name makes it APS)
     /3BData/Raw              uint16, flat: 2 s at 2 kHz, all 4096 electrodes interleaved sample
                              by sample: Raw[sample * 4096 + index]
@@ -62,6 +66,9 @@ MCS_UV_PER_COUNT = MCS_FACTOR * 10.0 ** (MCS_EXPONENT + 6)
 MCS_LABELS = [str(c * 10 + r) for c in range(1, 9) for r in range(1, 9)
               if (c, r) not in ((1, 1), (1, 8), (8, 1), (8, 8))]
 
+GRID_FS, GRID_SECONDS = 20000, 1
+GRID_LABELS = [str(c * 10 + r) for c in range(1, 9) for r in range(1, 9)]
+
 APS_FS, APS_SECONDS, APS_CHANNELS = 2000, 2, 4096
 APS_MIN_UV, APS_MAX_UV, APS_BITS = -4125.0, 4125.0, 12
 APS_UV_PER_COUNT = (APS_MAX_UV - APS_MIN_UV) / 2 ** APS_BITS
@@ -91,6 +98,29 @@ def make_mcs(path, rng):
         add_spikes(uv[MCS_LABELS.index(label)], samples, SHAPE_10K)
     counts = (np.round(uv / MCS_UV_PER_COUNT) + MCS_DC_COUNTS).astype(np.int32)
 
+    with h5py.File(path, "w") as f:
+        stream = f.create_group("Data/Recording_0/AnalogStream/Stream_0")
+        stream.create_dataset("ChannelData", data=counts)
+        stream.create_dataset("ChannelDataTimeStamps", data=np.array([[0, 0, n - 1]], dtype=np.int64))
+        stream.create_dataset("InfoChannel", data=mcs_info(MCS_LABELS, MCS_FS))
+
+
+def make_grid(path, rng):
+    n = GRID_FS * GRID_SECONDS
+    uv = uniform_noise(rng, MCS_NOISE_UV, (len(GRID_LABELS), n))
+    counts = (np.round(uv / MCS_UV_PER_COUNT) + MCS_DC_COUNTS).astype(np.int32)
+
+    with h5py.File(path, "w") as f:
+        stream = f.create_group("Data/Recording_0/AnalogStream/Stream_0")
+        stream.create_dataset("ChannelData", data=counts)
+        stream.create_dataset("ChannelDataTimeStamps", data=np.array([[0, 0, n - 1]], dtype=np.int64))
+        stream.create_dataset("InfoChannel", data=mcs_info(GRID_LABELS, GRID_FS))
+        stream.create_dataset("SamplingRate", data=np.float64(GRID_FS))
+        stream.create_dataset("StreamInfo", data=np.int32(0))
+        f.create_group("Data/Recording_0/EventStream")
+
+
+def mcs_info(labels, fs):
     text = h5py.string_dtype("ascii")
     info_type = np.dtype([
         ("ChannelID", "<i4"), ("RowIndex", "<i4"), ("GroupID", "<i4"), ("ElectrodeGroup", "<i4"),
@@ -99,15 +129,9 @@ def make_mcs(path, rng):
         ("HighPassFilterType", text), ("HighPassFilterCutOffFrequency", text),
         ("HighPassFilterOrder", "<i4"), ("LowPassFilterType", text),
         ("LowPassFilterCutOffFrequency", text), ("LowPassFilterOrder", "<i4")])
-    info = np.array([(i, i, 0, 0, label.encode(), b"Int", b"V", MCS_EXPONENT, 0,
-                      1000000 // MCS_FS, MCS_FACTOR, 24, b"", b"-1", -1, b"", b"-1", -1)
-                     for i, label in enumerate(MCS_LABELS)], dtype=info_type)
-
-    with h5py.File(path, "w") as f:
-        stream = f.create_group("Data/Recording_0/AnalogStream/Stream_0")
-        stream.create_dataset("ChannelData", data=counts)
-        stream.create_dataset("ChannelDataTimeStamps", data=np.array([[0, 0, n - 1]], dtype=np.int64))
-        stream.create_dataset("InfoChannel", data=info)
+    return np.array([(i, i, 0, 0, label.encode(), b"Int", b"V", MCS_EXPONENT, 0,
+                     1000000 // fs, MCS_FACTOR, 24, b"", b"-1", -1, b"", b"-1", -1)
+                    for i, label in enumerate(labels)], dtype=info_type)
 
 
 def make_aps(path, rng):
@@ -132,7 +156,8 @@ def main():
         sys.exit("usage: make_recordings.py <dir>")
     rng = np.random.default_rng(3)
     for exp, name, make in (("MCS_exp", "mcs_recording.h5", make_mcs),
-                            ("APS_exp", "aps_recording.brw", make_aps)):
+                            ("APS_exp", "aps_recording.brw", make_aps),
+                            ("MCS_grid_exp", "mcs_grid_recording.h5", make_grid)):
         folder = os.path.join(sys.argv[1], exp, "recording_1", "phase_1")
         os.makedirs(folder, exist_ok=True)
         make(os.path.join(folder, name), rng)

@@ -619,10 +619,10 @@ namespace ToolConnect
 
                         H5D.read(test_bit, h5type_2, dataArrayOut_2);
 
-                        // The table maps electrode labels to row indices. Labels must lie in 0..87
-                        // and there may be at most 60 rows, or these arrays overflow.
-                        multi_index = new int[88];
-                        MEAMCS = new int[60];
+                        // The table maps electrode labels to row indices. Labels lie in 0..88 (the
+                        // 8 x 8 grid goes up to 88); MEAMCS holds every row, and at least 60.
+                        multi_index = new int[89];
+                        MEAMCS = new int[Math.Max(60, number_of_channel)];
                         for (int ix = 0; ix < number_of_channel; ++ix)
                         {
                             //MEA2100\Electrodes\Electrode n°

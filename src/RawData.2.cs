@@ -552,6 +552,7 @@ namespace ToolConnect
                 ushort bitdepth = 0;
                 double signalinversion = 0;
                 double number_of_compons = 0;
+                bool rate_read = false;
 
                 // Read some useful data for the data plotting and spike time detection uisng the names of the dataset
                 // previously saved
@@ -567,6 +568,7 @@ namespace ToolConnect
                     {
                         H5DataSetId test_bit2 = H5D.open(file, n);
                         H5D.readScalar<double>(test_bit2, H5D.getType(test_bit2), ref fs);
+                        rate_read = true;
                         stampat = fs.ToString();
                         // Only the first 8 characters of the rate are displayed; the full value
                         // stays in fs.
@@ -576,8 +578,9 @@ namespace ToolConnect
                         }
 
                         updatetextbox(stampat, fsTextBox);
-                    } else
+                    } else if (!rate_read)
                     {
+                        // 10000 Hz until a SamplingRate dataset is read; later datasets keep it.
                         fs = 10000.0;
                         updatetextbox(fs.ToString(), fsTextBox);
                     }

@@ -362,6 +362,7 @@ namespace ToolConnect
 
                 H5DataTypeId tipo = new H5DataTypeId(H5T.H5Type.STD_U16LE);
                 H5D.read(ds, tipo, memspace, space, new H5PropertyListId(H5P.Template.DEFAULT), new H5Array<System.UInt16>(data_array_raw));
+                H5S.close(memspace);
             }
             else
             {
@@ -387,8 +388,10 @@ namespace ToolConnect
 
                 H5DataTypeId tipo = new H5DataTypeId(H5T.H5Type.STD_U16LE);
                 H5D.read(ds, tipo, memspace, space, new H5PropertyListId(H5P.Template.DEFAULT), new H5Array<System.UInt16>(data_array_raw));
+                H5S.close(memspace);
             }
 
+            H5S.close(space);
             H5D.close(ds);
             H5G.close(group);
             H5F.close(file);

@@ -503,6 +503,7 @@ namespace ToolConnect
                 phases = new ArrayList();
                 datasets = new ArrayList();
                 H5L.iterate(root, H5IndexType.NAME, H5IterationOrder.INCREASING, ref idx_LOOSE, dele, phases);
+                H5G.close(root);
                 probe2 = "";
                 values1 = phases.ToArray();
 
@@ -519,6 +520,7 @@ namespace ToolConnect
                         ArrayList phases2 = new ArrayList();
                         idx_LOOSE = 0;
                         H5L.iterate(root, H5IndexType.NAME, H5IterationOrder.INCREASING, ref idx_LOOSE, dele, phases2);
+                        H5G.close(root);
                         int iw = 0;
                         foreach (string ix in phases2)
                         {
@@ -526,6 +528,7 @@ namespace ToolConnect
                             try
                             {
                                 root = H5G.open(file, "/" + probe2);
+                                H5G.close(root);
                                 phases.Add(probe2);
                                 // The parent is removed only once, when its first child is seen.
                                 // Removal by value deletes the first matching entry.
@@ -563,11 +566,13 @@ namespace ToolConnect
                     {
                         H5DataSetId test_bit = H5D.open(file, n);
                         H5D.readScalar<ushort>(test_bit, H5D.getType(test_bit), ref bitdepth);
+                        H5D.close(test_bit);
                     }
                     if (n.Contains("SamplingRate"))
                     {
                         H5DataSetId test_bit2 = H5D.open(file, n);
                         H5D.readScalar<double>(test_bit2, H5D.getType(test_bit2), ref fs);
+                        H5D.close(test_bit2);
                         rate_read = true;
                         stampat = fs.ToString();
                         // Only the first 8 characters of the rate are displayed; the full value
@@ -588,16 +593,19 @@ namespace ToolConnect
                     {
                         H5DataSetId test_bit = H5D.open(file, n);
                         H5D.readScalar<double>(test_bit, H5D.getType(test_bit), ref maxVolt);
+                        H5D.close(test_bit);
                     }
                     if (n.Contains("MinVolt"))
                     {
                         H5DataSetId test_bit = H5D.open(file, n);
                         H5D.readScalar<double>(test_bit, H5D.getType(test_bit), ref minVolt);
+                        H5D.close(test_bit);
                     }
                     if (n.Contains("SignalInversion"))
                     {
                         H5DataSetId test_bit = H5D.open(file, n);
                         H5D.readScalar<double>(test_bit, H5D.getType(test_bit), ref signalinversion);
+                        H5D.close(test_bit);
                     }
                     if (n.Contains("InfoChannel"))
                     {
@@ -621,6 +629,9 @@ namespace ToolConnect
                         H5Array<data_prova> dataArrayOut_2 = new H5Array<data_prova>(data_info);
 
                         H5D.read(test_bit, h5type_2, dataArrayOut_2);
+                        H5S.close(space_local_metadata);
+                        H5D.close(metaData);
+                        H5D.close(test_bit);
 
                         // The table maps electrode labels to row indices. Labels lie in 0..88 (the
                         // 8 x 8 grid goes up to 88); MEAMCS holds every row, and at least 60.
@@ -662,12 +673,15 @@ namespace ToolConnect
                         H5Array<int> dataArrayOut = new H5Array<int>(data_temp_MCS);
                         H5DataTypeId h5type = H5D.getType(dataset);
                         H5D.read(dataset, h5type, dataArrayOut);
+                        H5S.close(space);
+                        H5D.close(dataset);
                         // More than 60 channels switches the format label from MCS60 to MCS, and
                         // the microvolt conversion below runs only for MCS60.
                         if (number_of_channel > 60)
                         { system_format = "MCS"; }
                     }
                 }
+                H5F.close(file);
                 
                 // Compute other useful data
                 if (signalinversion != 0)
@@ -769,6 +783,7 @@ namespace ToolConnect
             phases = new ArrayList();
             dataset_names = new ArrayList();
             H5L.iterate(root, H5IndexType.NAME, H5IterationOrder.INCREASING, ref idx_LOOSE, dele, phases);
+            H5G.close(root);
             stampat = "";
             values1 = phases.ToArray();
 
@@ -782,6 +797,7 @@ namespace ToolConnect
                         ArrayList phases2 = new ArrayList();
                         idx_LOOSE = 0;
                         H5L.iterate(root, H5IndexType.NAME, H5IterationOrder.INCREASING, ref idx_LOOSE, dele, phases2);
+                        H5G.close(root);
                         int iw = 0;
                         foreach (string ix in phases2)
                         {
@@ -789,6 +805,7 @@ namespace ToolConnect
                             try
                             {
                                 root = H5G.open(file, "/" + stampat);
+                                H5G.close(root);
                                 phases.Add(stampat);
                                 if (iw == 0)
                                     phases.Remove(stampat.Substring(0, stampat.LastIndexOf("/")));
@@ -819,6 +836,7 @@ namespace ToolConnect
                 {
                     H5DataSetId test_bit2 = H5D.open(file, n);
                     H5D.readScalar<double>(test_bit2, H5D.getType(test_bit2), ref fs);
+                    H5D.close(test_bit2);
                     stampat = fs.ToString();
                     if (stampat.Length > 8)
                     {
@@ -847,29 +865,35 @@ namespace ToolConnect
                     number_of_channel = 4096;
                     // Only the shape is needed here. The raw values are read later by name through
                     // raw_dataset_name.
+                    H5S.close(space);
                     H5D.close(dataset);
                 }
                 if (n.Contains("BitDepth"))
                 {
                     H5DataSetId test_bit = H5D.open(file, n);
                     H5D.readScalar<ushort>(test_bit, H5D.getType(test_bit), ref bitdepth);
+                    H5D.close(test_bit);
                 }
                 if (n.Contains("MaxVolt"))
                 {
                     H5DataSetId test_bit = H5D.open(file, n);
                     H5D.readScalar<double>(test_bit, H5D.getType(test_bit), ref maxVolt);
+                    H5D.close(test_bit);
                 }
                 if (n.Contains("MinVolt"))
                 {
                     H5DataSetId test_bit = H5D.open(file, n);
                     H5D.readScalar<double>(test_bit, H5D.getType(test_bit), ref minVolt);
+                    H5D.close(test_bit);
                 }
                 if (n.Contains("SignalInversion"))
                 {
                     H5DataSetId test_bit = H5D.open(file, n);
                     H5D.readScalar<double>(test_bit, H5D.getType(test_bit), ref signalinversion);
+                    H5D.close(test_bit);
                 }
             }
+            H5F.close(file);
 
             // Compute other useful data
             if (signalinversion != 0)

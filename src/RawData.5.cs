@@ -229,7 +229,7 @@ namespace ToolConnect
                 }
 
                 // spike_counts holds a running total across cycles, so the header written on cycle
-                // 0 shows only the first cycle's count.
+                // 0 shows only the first cycle's count until the last cycle rewrites it.
                 spike_counts[ch] = spike_counts[ch] + count_sp;
 
                 // Strips the unused zero slots at the end of the array, leaving only the count_sp
@@ -237,11 +237,12 @@ namespace ToolConnect
                 spike_times = af.nonzeros(spike_times);
 
                 // Header is two lines, total samples then spike count; e.g. 3 cycles of 1000
-                // samples give 3000.
+                // samples give 3000. The count is padded to 10 characters, room for any int, so
+                // the final count rewritten in place at the last cycle fits the same line.
                 if (cyc == 0)
                 {
                     file.WriteLine((samples * (end_cyc + 1)));
-                    file.WriteLine(spike_counts[ch]);
+                    file.WriteLine(spike_counts[ch].ToString().PadLeft(10));
 
                 }
 
@@ -251,8 +252,8 @@ namespace ToolConnect
                 }
             }
             // The last cycle ends the list with a 0 line, then reopens the file and writes the
-            // header again at offset 0 with the final count. This overwrites the bytes at the
-            // start and inserts nothing.
+            // header again at offset 0 with the final count, padded as on cycle 0. This
+            // overwrites the bytes at the start and inserts nothing.
             if (cyc == end_cyc)
             {
                 file.WriteLine(0);
@@ -264,7 +265,7 @@ namespace ToolConnect
                 System.IO.StreamWriter file2 = new System.IO.StreamWriter(f1);
                 file2.BaseStream.Seek(0, System.IO.SeekOrigin.Begin);
                 file2.WriteLine((samples * (end_cyc + 1)));
-                file2.WriteLine(spike_counts[ch]);
+                file2.WriteLine(spike_counts[ch].ToString().PadLeft(10));
                 file2.Dispose();
                 file2.Close();
             }

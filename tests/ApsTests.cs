@@ -45,5 +45,27 @@ namespace ToolConnect.Tests
             Series raster = Window.Get<Chart>(window, "raster").Series.Single();
             Assert.Equal(SPIKES.Select(s => (s + 1) * 0.5), raster.Points.Where(p => p.YValues[0] == 1).Select(p => p.XValue));
         }
+
+        [Theory]
+        // A threshold of 3 sd gives tens of noise spikes a block, so many electrodes reach 100
+        // spikes only over both blocks.
+        [InlineData("pTSDToolStripMenuItem_Click", "3")]
+        public void TextSpikeFilesOverTwoBlocksHoldTheCountedSpikes(string algorithm, string nSD)
+        {
+            Window.Click(window, algorithm);
+            Window.Type(window, "nSDTextBox", nSD);
+            Window.Get<System.Windows.Forms.CheckBox>(window, "outputFormatTextBox").Checked = true;
+            Window.Detect(window);
+
+            string[] files = System.IO.Directory.GetFiles(window.address + "_timestamps" + window.phase);
+            Assert.Equal(4095, files.Length);
+            foreach (string file in files)
+            {
+                int[] values = Window.SpikeFile(window, System.IO.Path.GetFileName(file));
+                Assert.Equal(3998, values[0]);
+                Assert.Equal(values.Length - 3, values[1]);
+                Assert.Equal(0, values.Last());
+            }
+        }
     }
 }

@@ -928,12 +928,13 @@ namespace ToolConnect
                 
                 spike_times = clss.nonzeros(spike_times);
                  spike_counts[channel] = spike_counts[channel] + sint;
-                // The text header is written on cycle 0 with the count known so far; the last
-                // cycle rewrites the first lines from the start of the file.
+                // The text header is written on cycle 0 with the count known so far, padded to
+                // 10 characters, room for any int; the last cycle rewrites the first lines from
+                // the start of the file.
                 if (cyc == 0)
                 {
                     stream_writer1.WriteLine((int)(samples * (end_cyc + 1)));
-                    stream_writer1.WriteLine(spike_counts[channel]);
+                    stream_writer1.WriteLine(spike_counts[channel].ToString().PadLeft(10));
                 }
                     
                  for (int k = 0; k < sint; k++)
@@ -949,9 +950,9 @@ namespace ToolConnect
                     StreamWriter stream_writer2 = new StreamWriter(FileWritee);
                     stream_writer2.BaseStream.Seek(0, SeekOrigin.Begin);
                     // Rewriting text in place overwrites bytes, so the new lines must not be
-                    // longer than the ones written at cycle 0.
+                    // longer than the ones written at cycle 0: the count is padded the same way.
                     stream_writer2.WriteLine((int)(samples * (end_cyc + 1)));
-                    stream_writer2.WriteLine(spike_counts[channel]);
+                    stream_writer2.WriteLine(spike_counts[channel].ToString().PadLeft(10));
                     stream_writer2.Dispose();
                     stream_writer2.Close();
                 }

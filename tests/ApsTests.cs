@@ -49,6 +49,7 @@ namespace ToolConnect.Tests
         [Theory]
         // A threshold of 3 sd gives tens of noise spikes a block, so many electrodes reach 100
         // spikes only over both blocks.
+        [InlineData("sTDPToolStripMenuItem_Click", "3")]
         [InlineData("pTSDToolStripMenuItem_Click", "3")]
         public void TextSpikeFilesOverTwoBlocksHoldTheCountedSpikes(string algorithm, string nSD)
         {

@@ -41,8 +41,9 @@ namespace ToolConnect
             // cycle still writes the end marker and header.
             if (threshold != 0)
             {
-                // Holds at most one spike per peak_duration samples of this cycle.
-                spike_times = new double[samples / peak_duration];
+                // Each spike moves detection on past its partner, at least two samples, so a
+                // cycle holds at most samples / 2 spikes.
+                spike_times = new double[samples / 2];
                 int maxind = 0;
                 double maxvalue = 0;
                 int minind = 0;

@@ -48,9 +48,11 @@ namespace ToolConnect.Tests
 
         [Theory]
         // A threshold of 3 sd gives tens of noise spikes a block, so many electrodes reach 100
-        // spikes only over both blocks.
+        // spikes only over both blocks; a threshold of 1 sd gives more spikes in a block than
+        // one per peak duration (8 samples), as the refractory period (2 samples) is shorter.
         [InlineData("sTDPToolStripMenuItem_Click", "3")]
         [InlineData("pTSDToolStripMenuItem_Click", "3")]
+        [InlineData("pTSDToolStripMenuItem_Click", "1")]
         public void TextSpikeFilesOverTwoBlocksHoldTheCountedSpikes(string algorithm, string nSD)
         {
             Window.Click(window, algorithm);

@@ -587,9 +587,9 @@ namespace ToolConnect
             
             if (threshold[ch] != 0)
             {
-                // Sized on the assumption of at most one spike per peak_duration samples; a denser
-                // train would run past this array.
-                spike_times = new int[samples / peak_duration];
+                // Each spike moves detection on past its partner, at least two samples, so there
+                // are at most samples / 2 spikes.
+                spike_times = new int[samples / 2];
                 
                 //arranges vectors and vars for computations
                 int pos_max = 0;

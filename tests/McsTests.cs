@@ -111,6 +111,22 @@ namespace ToolConnect.Tests
             Assert.Equal(60, System.IO.Directory.GetFiles(window.address + "_timestamps" + window.phase, "*" + extension).Length);
         }
 
+        [Fact]
+        public void PtsdTextOutputHoldsTheSpikesOfTheBinaryOutputOfADenseTrain()
+        {
+            // At 1 sd the noise of electrode 78 fires more often than once per peak duration
+            // (40 samples), as the refractory period (10 samples) is shorter.
+            Window.Click(window, "pTSDToolStripMenuItem_Click");
+            Window.Type(window, "nSDTextBox", "1");
+            Window.Detect(window);
+            int[] binary = Window.SpikeFile(window, "Ch_78.bin");
+            Assert.True(binary[1] > 100000 / 40);
+
+            Window.Get<CheckBox>(window, "outputFormatTextBox").Checked = true;
+            Window.Detect(window);
+            Assert.Equal(binary, Window.SpikeFile(window, "Ch_78.txt"));
+        }
+
         [Theory]
         [InlineData(false)]
         [InlineData(true)]

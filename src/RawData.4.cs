@@ -60,6 +60,10 @@ namespace ToolConnect
                 excluded_text = "";
                 upLabel(excludedChLabel, false, excluded_text);
             }
+            // The buttons come back before the electrode check, whose warnings return early.
+            upButton2(spikeDetButton, true);
+            upButton2(staticImageButton, true);
+            upButton2(startReadingButton, true);
             if (chart1.Visible)
             {
                 int channel_2_plot = 0;
@@ -103,9 +107,6 @@ namespace ToolConnect
                     }
                 }
             }
-            upButton2(spikeDetButton, true);
-            upButton2(staticImageButton, true);
-            upButton2(startReadingButton, true);
         }
 
         private void playDataWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)

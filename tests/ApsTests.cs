@@ -46,6 +46,31 @@ namespace ToolConnect.Tests
             Assert.Equal(SPIKES.Select(s => (s + 1) * 0.5), raster.Points.Where(p => p.YValues[0] == 1).Select(p => p.XValue));
         }
 
+        [Fact]
+        public void DetectionWithAWrongElectrodeShownEnablesItsButtonsAgain()
+        {
+            window.Show();
+            try
+            {
+                Window.Click(window, "staticImageButton_Click");
+                Window.Type(window, "textBoxElectrodeAPS", "70,1");
+                System.ComponentModel.BackgroundWorker worker = Window.Get<System.ComponentModel.BackgroundWorker>(window, "spikeDetectionWorker");
+                Assert.Equal("Electrode error", Window.Message(() =>
+                {
+                    Window.Click(window, "spikeDetectionButton_Click");
+                    while (worker.IsBusy)
+                        System.Windows.Forms.Application.DoEvents();
+                    System.Windows.Forms.Application.DoEvents();
+                }));
+                foreach (string button in new[] { "spikeDetButton", "staticImageButton", "startReadingButton" })
+                    Assert.True(Window.Get<System.Windows.Forms.Button>(window, button).Enabled, button);
+            }
+            finally
+            {
+                window.Close();
+            }
+        }
+
         [Theory]
         // A threshold of 3 sd gives tens of noise spikes a block, so many electrodes reach 100
         // spikes only over both blocks; a threshold of 1 sd gives more spikes in a block than

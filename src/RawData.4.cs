@@ -51,9 +51,9 @@ namespace ToolConnect
                         excluded_text += chelc + ", ";
                     }
                 }
-                // Removes the trailing ", "; when nothing was excluded this cuts the space after
+                // Removes the trailing ", "; when nothing was excluded this trims the space after
                 // "[", so the label shows "excluded channels:[]".
-                excluded_text = excluded_text.Substring(0, excluded_text.Length - 2);
+                excluded_text = excluded_text.TrimEnd(',', ' ');
                 excluded_text += "]";
                 upLabel(excludedChLabel, true, excluded_text);
             } else { 

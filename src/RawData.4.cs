@@ -1097,7 +1097,7 @@ namespace ToolConnect
                                 for (int dt = pos_min + 1; dt <= strt + curr_peak_duration_v + overlap; dt++)
                                 {
                                     now = channel_data[dt];
-                                    if (now > min_val)
+                                    if (now != bad_value && now > min_val)
                                     {
                                         pos_min = dt;
                                         min_val = now;
@@ -1106,7 +1106,7 @@ namespace ToolConnect
                             }
                         }
                         //searches if delta is stronger than threshold
-                        if (Math.Abs((int)(max_val - min_val)) >= threshold)
+                        if (Math.Abs(max_val - min_val) >= threshold)
                         {
                             //checks which one is earlier
                             if (Math.Abs(max_val) > Math.Abs(min_val))

@@ -437,7 +437,7 @@ namespace ToolConnect
                 sel_channel = (int.Parse(temp_elec1.Substring(0, temp_elec1.LastIndexOf(","))) - 1) * 64 + int.Parse(temp_elec1.Substring(temp_elec1.LastIndexOf(",") + 1)) - 1;
 
 
-                if (sel_channel < 0 || sel_channel > 4095) // devi fare una if: se rimuovi qui l'if non ci sarebbero più certi controlli
+                if (sel_channel < 1 || sel_channel > 4095) // devi fare una if: se rimuovi qui l'if non ci sarebbero più certi controlli
                 {
                     MessageBox.Show("APS electrode format error: > 4096!",
                         "Electrode error", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -616,11 +616,12 @@ namespace ToolConnect
                         
                         string temp_elec1 = textBoxElectrodeAPS.Text;
                         // Same "row,column" mapping as the static plot: "1,1" gives 0 and "64,64"
-                        // gives 4095; the range check that follows rejects anything off the grid.
+                        // gives 4095, so the range check that follows rejects the first electrode
+                        // as well as anything past the grid.
                         sel_channel = (int.Parse(temp_elec1.Substring(0, temp_elec1.LastIndexOf(","))) - 1) * 64 + int.Parse(temp_elec1.Substring(temp_elec1.LastIndexOf(",") + 1)) - 1;
 
 
-                        if (sel_channel < 0 || sel_channel > 4095) // devi fare una if: se rimuovi qui l'if non ci sarebbero più certi controlli
+                        if (sel_channel < 1 || sel_channel > 4095) // devi fare una if: se rimuovi qui l'if non ci sarebbero più certi controlli
                         {
                             MessageBox.Show("APS electrode format error: > 4096!",
                                 "Electrode error", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -99,10 +99,7 @@ def make_mcs(path, rng):
     counts = (np.round(uv / MCS_UV_PER_COUNT) + MCS_DC_COUNTS).astype(np.int32)
 
     with h5py.File(path, "w") as f:
-        stream = f.create_group("Data/Recording_0/AnalogStream/Stream_0")
-        stream.create_dataset("ChannelData", data=counts)
-        stream.create_dataset("ChannelDataTimeStamps", data=np.array([[0, 0, n - 1]], dtype=np.int64))
-        stream.create_dataset("InfoChannel", data=mcs_info(MCS_LABELS, MCS_FS))
+        mcs_stream(f, counts, MCS_LABELS, MCS_FS)
 
 
 def make_grid(path, rng):
@@ -111,13 +108,18 @@ def make_grid(path, rng):
     counts = (np.round(uv / MCS_UV_PER_COUNT) + MCS_DC_COUNTS).astype(np.int32)
 
     with h5py.File(path, "w") as f:
-        stream = f.create_group("Data/Recording_0/AnalogStream/Stream_0")
-        stream.create_dataset("ChannelData", data=counts)
-        stream.create_dataset("ChannelDataTimeStamps", data=np.array([[0, 0, n - 1]], dtype=np.int64))
-        stream.create_dataset("InfoChannel", data=mcs_info(GRID_LABELS, GRID_FS))
+        stream = mcs_stream(f, counts, GRID_LABELS, GRID_FS)
         stream.create_dataset("SamplingRate", data=np.float64(GRID_FS))
         stream.create_dataset("StreamInfo", data=np.int32(0))
         f.create_group("Data/Recording_0/EventStream")
+
+
+def mcs_stream(f, counts, labels, fs):
+    stream = f.create_group("Data/Recording_0/AnalogStream/Stream_0")
+    stream.create_dataset("ChannelData", data=counts)
+    stream.create_dataset("ChannelDataTimeStamps", data=np.array([[0, 0, counts.shape[1] - 1]], dtype=np.int64))
+    stream.create_dataset("InfoChannel", data=mcs_info(labels, fs))
+    return stream
 
 
 def mcs_info(labels, fs):

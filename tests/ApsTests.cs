@@ -54,13 +54,10 @@ namespace ToolConnect.Tests
             {
                 Window.Click(window, "staticImageButton_Click");
                 Window.Type(window, "textBoxElectrodeAPS", "70,1");
-                System.ComponentModel.BackgroundWorker worker = Window.Get<System.ComponentModel.BackgroundWorker>(window, "spikeDetectionWorker");
                 Assert.Equal("Electrode error", Window.Message(() =>
                 {
                     Window.Click(window, "spikeDetectionButton_Click");
-                    while (worker.IsBusy)
-                        System.Windows.Forms.Application.DoEvents();
-                    System.Windows.Forms.Application.DoEvents();
+                    Window.Finish(window, "spikeDetectionWorker");
                 }));
                 foreach (string button in new[] { "spikeDetButton", "staticImageButton", "startReadingButton" })
                     Assert.True(Window.Get<System.Windows.Forms.Button>(window, button).Enabled, button);

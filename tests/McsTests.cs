@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using System.ComponentModel;
 using System.Windows.Forms.DataVisualization.Charting;
 using Xunit;
 
@@ -80,9 +79,7 @@ namespace ToolConnect.Tests
         [Fact]
         public void TheThresholdViewDrawsTheSignalAndMarksTheIntervalEnds()
         {
-            Window.Click(window, "manualThreshComputStripMenuItem_Click");
-            Window.Type(window, "threshIntStartTextBox", "1");
-            Window.Type(window, "threshIntEndTextBox", "2");
+            ThresholdsOnTheSecondSecond();
             Window.Click(window, "viewThreshButton_Click");
 
             // The signal runs 0.2 s past each end of the interval.
@@ -135,9 +132,7 @@ namespace ToolConnect.Tests
             if (interval)
             {
                 // The reference is electrode 23, whose largest extreme is a negative spike.
-                Window.Click(window, "manualThreshComputStripMenuItem_Click");
-                Window.Type(window, "threshIntStartTextBox", "1");
-                Window.Type(window, "threshIntEndTextBox", "2");
+                ThresholdsOnTheSecondSecond();
             }
             Window.Get<CheckBox>(window, "runControlTestCheckBox").Checked = true;
             Window.Detect(window);
@@ -157,9 +152,7 @@ namespace ToolConnect.Tests
             // Over the interval 1-2 s, electrode 54 is blanked whole and 55 in its second half.
             Array.Clear(Trace(54), 10000, 10000);
             Array.Clear(Trace(55), 15000, 5000);
-            Window.Click(window, "manualThreshComputStripMenuItem_Click");
-            Window.Type(window, "threshIntStartTextBox", "1");
-            Window.Type(window, "threshIntEndTextBox", "2");
+            ThresholdsOnTheSecondSecond();
             Window.Get<CheckBox>(window, "runControlTestCheckBox").Checked = controlTest;
             Window.Detect(window);
 
@@ -233,7 +226,7 @@ namespace ToolConnect.Tests
             Window.Click(window, "rasterPlotButtonStatic_Click");
             // A second click while the raster is drawn is ignored.
             Window.Click(window, "rasterPlotButtonStatic_Click");
-            Finish("backgroundWorkerRasterPlot");
+            Window.Finish(window, "backgroundWorkerRasterPlot");
             Window.Click(window, "selectedPhase_SelectedIndexChanged");
             Window.Call(window, "backgroundWorkerReadData_DoWork", null, null);
             Window.Call(window, "readingDataWorker_RunWorkerCompleted", null, null);
@@ -243,7 +236,7 @@ namespace ToolConnect.Tests
             Window.Click(window, "trackBarSpeed_Scroll");
             Window.Type(window, "endIntervalTextBox", "100");
             Window.Click(window, "playDataButton_Click");
-            Finish("playDataWorker");
+            Window.Finish(window, "playDataWorker");
 
             // Frames of 20 ms: the last whole frame before 100 ms is 60-80 ms.
             Series frame = Chart("chart1").Series.Single();
@@ -270,7 +263,7 @@ namespace ToolConnect.Tests
             Window.Get<CheckBox>(window, "outputFormatTextBox").Checked = text;
             Window.Detect(window);
             Window.Click(window, "rasterPlotButtonStatic_Click");
-            Finish("backgroundWorkerRasterPlot");
+            Window.Finish(window, "backgroundWorkerRasterPlot");
             // Frames of 20 ms shown for 200 ms each, from the static image's start.
             Window.Get<TrackBar>(window, "trackBarSpeed").Value = 4;
             Window.Click(window, "trackBarSpeed_Scroll");
@@ -281,13 +274,13 @@ namespace ToolConnect.Tests
             Window.Click(window, "playDataButton_Click");
             // Paused in the first frame, before the spike at 1250.1 ms.
             Window.Click(window, "pauseButton_Click");
-            Finish("playRawAndSpikesWorker");
+            Window.Finish(window, "playRawAndSpikesWorker");
             Series spikes = Chart("raster").Series.Single();
             Assert.DoesNotContain(spikes.Points, p => p.YValues[0] == 1);
 
             // The last frame is the rest after 1240 ms, holding the second spike.
             Window.Click(window, "playDataButton_Click");
-            Finish("playRawAndSpikesWorker");
+            Window.Finish(window, "playRawAndSpikesWorker");
             spikes = Chart("raster").Series.Single();
             Assert.Equal(Trace(23).Skip(12400).Take(150), Chart("chart1").Series.Single().Points.Select(p => p.YValues[0]));
             Assert.Equal(new[] { 1250.1 }, spikes.Points.Where(p => p.YValues[0] == 1).Select(p => Math.Round(p.XValue, 6)));
@@ -299,14 +292,13 @@ namespace ToolConnect.Tests
         }
 
         /// <summary>
-        /// Pumps the window's messages until the worker and its completion are done.
+        /// Thresholds computed on the interval from 1 s to 2 s.
         /// </summary>
-        private void Finish(string worker)
+        private void ThresholdsOnTheSecondSecond()
         {
-            BackgroundWorker running = Window.Get<BackgroundWorker>(window, worker);
-            while (running.IsBusy)
-                Application.DoEvents();
-            Application.DoEvents();
+            Window.Click(window, "manualThreshComputStripMenuItem_Click");
+            Window.Type(window, "threshIntStartTextBox", "1");
+            Window.Type(window, "threshIntEndTextBox", "2");
         }
     }
 }

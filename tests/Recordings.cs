@@ -147,6 +147,17 @@ namespace ToolConnect.Tests
             return caption;
         }
 
+        /// <summary>
+        /// Pumps the window's messages until the worker and its completion are done.
+        /// </summary>
+        public static void Finish(object target, string worker)
+        {
+            System.ComponentModel.BackgroundWorker running = Get<System.ComponentModel.BackgroundWorker>(target, worker);
+            while (running.IsBusy)
+                Application.DoEvents();
+            Application.DoEvents();
+        }
+
         public static void Type(object target, string textBox, string text)
         {
             Get<TextBox>(target, textBox).Text = text;

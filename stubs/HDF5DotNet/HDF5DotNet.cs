@@ -1,7 +1,8 @@
 // HDF5DotNet: a small replacement of the HDF5DotNet package's calls that this program uses
-// (src/RawData.cs, RawData.2.cs, RawData.3.cs and RawData.5.cs), with those members and no
-// others. The original package is a Windows-only mixed-mode assembly; this one hands the work to
-// Debian's HDF5 1.10 library, libhdf5_serial.so.103 (package libhdf5-103-1), through DllImport.
+// (src/RawData.cs, RawData.OptionsAndReading.cs, RawData.Workers.cs and
+// RawData.ApsFilesAndPlotStyle.cs), with those members and no others. The original package is
+// a Windows-only mixed-mode assembly; this one hands the work to Debian's HDF5 1.10 library,
+// libhdf5_serial.so.103 (package libhdf5-103-1), through DllImport.
 //
 // Ids are libhdf5's 64-bit hid_t. A failed call (negative return) throws H5Exception, as the
 // original package does; libhdf5's own printing of its error stack is turned off, so a failure

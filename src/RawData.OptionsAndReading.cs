@@ -623,10 +623,10 @@ namespace ToolConnect
 
                         H5DataTypeId h5type_2 = H5D.getType(test_bit);
 
-                        data_prova[] data_info = new data_prova[dims_2[0]];
+                        InfoChannelRow[] data_info = new InfoChannelRow[dims_2[0]];
 
                         number_of_channel = (int)dims_2[0];
-                        H5Array<data_prova> dataArrayOut_2 = new H5Array<data_prova>(data_info);
+                        H5Array<InfoChannelRow> dataArrayOut_2 = new H5Array<InfoChannelRow>(data_info);
 
                         H5D.read(test_bit, h5type_2, dataArrayOut_2);
                         H5S.close(space_local_metadata);

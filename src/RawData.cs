@@ -727,7 +727,7 @@ namespace ToolConnect
 
 
 
-            Form2 NetworkActivity = new Form2();
+            NetworkActivityForm NetworkActivity = new NetworkActivityForm();
             // Only one network window is allowed; if one already exists among the MDI children,
             // the newly made form is dropped without being shown.
             foreach (Form childForm in this.MdiChildren)

@@ -187,7 +187,7 @@ namespace ToolConnect.Tests
             Window.Type(window, "mfrTextBox", "0.5");
             Window.Type(window, "endIntervalTextBox", "0");
             Window.Click(window, "networkRasterButton_Click");
-            Form2 network = Application.OpenForms.OfType<Form2>().Single();
+            NetworkActivityForm network = Application.OpenForms.OfType<NetworkActivityForm>().Single();
             try
             {
                 Chart[] charts = network.Controls.OfType<Chart>().ToArray();
@@ -215,7 +215,7 @@ namespace ToolConnect.Tests
             Window.Set(window, "fs", 50.0);
             Window.Type(window, "mfrTextBox", "0.5");
             Assert.Equal("Insert Data Error", Window.Message(() => Window.Click(window, "networkRasterButton_Click")));
-            Assert.Empty(Application.OpenForms.OfType<Form2>());
+            Assert.Empty(Application.OpenForms.OfType<NetworkActivityForm>());
         }
 
         [Fact]

@@ -9,7 +9,7 @@ Layout (experiments folder / experiment / one recording folder / phase folder / 
                              (first dataset of RawData's walk: the names sort ChannelData,
                              ChannelDataTimeStamps, InfoChannel)
       ChannelDataTimeStamps  int64 [1, 3]: [first timestamp, first sample, last sample]
-      InfoChannel            packed compound, fields in data_prova's order, strings variable length;
+      InfoChannel            packed compound, fields in InfoChannelRow's order, strings variable length;
                              Label "12".."87" (8 x 8 grid less its corners) in numeric order, so
                              row = MCS_LABELS.index(label) ("23" is row 8, "54" row 33, "78"
                              row 53); Exponent -12, ConversionFactor 59605:

@@ -14,7 +14,7 @@ namespace ToolConnect
     /// line up with native variable-length string buffers.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    unsafe public struct VariableLengthString2
+    unsafe public struct VariableLengthString
     {
         private char* recordedText;
 

@@ -11,7 +11,7 @@ namespace ToolConnect
     /// "Network Activity": the raster of the active channels and their pooled inter-spike
     /// intervals, from the spike-time files that the last detection wrote for the selected phase.
     /// </summary>
-    public class Form2 : Form
+    public class NetworkActivityForm : Form
     {
         public RawData form;
 
@@ -22,13 +22,13 @@ namespace ToolConnect
         private const double isi_bin = 10;
         private const int isi_bins = 100;
 
-        public Form2()
+        public NetworkActivityForm()
         {
             Text = "Network Activity";
             ClientSize = new Size(1000, 800);
             addChart(networkRaster, new Rectangle(0, 0, 1000, 480), "time (ms)", "channel", SeriesChartType.Point);
             addChart(isiHistogram, new Rectangle(0, 480, 1000, 320), "ISI (ms)", "count", SeriesChartType.Column);
-            Load += new EventHandler(Form2_Load);
+            Load += new EventHandler(NetworkActivityForm_Load);
         }
 
         private void addChart(Chart chart, Rectangle bounds, string xTitle, string yTitle, SeriesChartType type)
@@ -48,7 +48,7 @@ namespace ToolConnect
             Controls.Add(chart);
         }
 
-        private void Form2_Load(object sender, EventArgs e)
+        private void NetworkActivityForm_Load(object sender, EventArgs e)
         {
             string folder = form.address + "_timestamps" + form.phase;
             bool text = form.outputFormatTextBox.Checked;

@@ -7,25 +7,25 @@ namespace ToolConnect
     /// so that H5D.read with the dataset's own type fills an array of it directly.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    public struct data_prova
+    public struct InfoChannelRow
     {
         public int ChannelID;
         public int RowIndex;
         public int GroupID;
         public int ElectrodeGroup;
-        public VariableLengthString2 label;
-        public VariableLengthString2 RawDataType;
-        public VariableLengthString2 Unit;
+        public VariableLengthString label;
+        public VariableLengthString RawDataType;
+        public VariableLengthString Unit;
         public int exponent;
         public int ADZero;
         public long Tick;
         public long conversion_factor;
         public int ADCBits;
-        public VariableLengthString2 HighPassFilterType;
-        public VariableLengthString2 HighPassFilterCutOffFrequency;
+        public VariableLengthString HighPassFilterType;
+        public VariableLengthString HighPassFilterCutOffFrequency;
         public int HighPassFilterOrder;
-        public VariableLengthString2 LowPassFilterType;
-        public VariableLengthString2 LowPassFilterCutOffFrequency;
+        public VariableLengthString LowPassFilterType;
+        public VariableLengthString LowPassFilterCutOffFrequency;
         public int LowPassFilterOrder;
     }
 }

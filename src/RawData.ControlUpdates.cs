@@ -9,7 +9,7 @@ namespace ToolConnect
     {
         // The workers run off the UI thread, so each helper that they call goes back to the
         // control's own thread through Invoke.
-        private delegate void chart4(Chart chart, double[] x, double[] y, double min, double max);
+        private delegate void ChartDataHandler(Chart chart, double[] x, double[] y, double min, double max);
 
         private void updateProgressbar(int percent, ProgressBar bar)
         {
@@ -57,10 +57,10 @@ namespace ToolConnect
                 button.Enabled = enabled;
         }
 
-        private void upButton2(Button button, bool state)
+        private void upButtonState(Button button, bool state)
         {
             if (button.InvokeRequired)
-                button.Invoke(new Action<Button, bool>(upButton2), button, state);
+                button.Invoke(new Action<Button, bool>(upButtonState), button, state);
             else
             {
                 button.Visible = state;
@@ -116,7 +116,7 @@ namespace ToolConnect
         private void ManageChart(Chart chart, double[] x, double[] y, double min, double max)
         {
             if (chart.InvokeRequired)
-                chart.Invoke(new chart4(ManageChart), chart, x, y, min, max);
+                chart.Invoke(new ChartDataHandler(ManageChart), chart, x, y, min, max);
             else
             {
                 chart.ChartAreas[0].AxisY.Minimum = chart_min;
@@ -132,7 +132,7 @@ namespace ToolConnect
         private void ManageChartStaticImage(Chart chart, double[] x, double[] y, double min, double max)
         {
             if (chart.InvokeRequired)
-                chart.Invoke(new chart4(ManageChartStaticImage), chart, x, y, min, max);
+                chart.Invoke(new ChartDataHandler(ManageChartStaticImage), chart, x, y, min, max);
             else
             {
                 chart.Visible = true;

@@ -1215,8 +1215,8 @@ namespace ToolConnect
 			this.Name = "RawData";
 			this.Text = "RawData";
 			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.rawData_FormClosed);
-			this.Load += new System.EventHandler(this.granger_Load);
-			this.Resize += new System.EventHandler(this.granger_Resize);
+			this.Load += new System.EventHandler(this.RawData_Load);
+			this.Resize += new System.EventHandler(this.RawData_Resize);
 			((System.ComponentModel.ISupportInitialize)this.chart1).EndInit();
 			this.menuStrip1.ResumeLayout(false);
 			this.menuStrip1.PerformLayout();

@@ -21,8 +21,8 @@ namespace ToolConnect
                 // data.
                 also_spikes_to_plot = 1;
             }
-            upButton2(viewRasterButton, true);
-            upButton2(viewNetRasterButton, true);
+            upButtonState(viewRasterButton, true);
+            upButtonState(viewNetRasterButton, true);
             updatetextboxstate("0.1", mfrTextBox, true);
             upLabel(mfrLabel, true, "mfr (spikes / s)");
             // The mean threshold includes zero entries of excluded channels, and is cut to at most
@@ -61,9 +61,9 @@ namespace ToolConnect
                 upLabel(excludedChLabel, false, excluded_text);
             }
             // The buttons come back before the electrode check, whose warnings return early.
-            upButton2(spikeDetButton, true);
-            upButton2(staticImageButton, true);
-            upButton2(startReadingButton, true);
+            upButtonState(spikeDetButton, true);
+            upButtonState(staticImageButton, true);
+            upButtonState(startReadingButton, true);
             if (chart1.Visible)
             {
                 int channel_2_plot = 0;

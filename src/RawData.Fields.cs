@@ -65,13 +65,13 @@ namespace ToolConnect
         private BinaryReader El_kn;
         private StreamReader El_k2_txt;
 
-        private void granger_Load(object sender, EventArgs e)
+        private void RawData_Load(object sender, EventArgs e)
         {
             foreach (string experiment in Directory.GetDirectories(address))
                 selectExperimentList.Items.Add(Path.GetFileName(experiment));
         }
 
-        private void granger_Resize(object sender, EventArgs e)
+        private void RawData_Resize(object sender, EventArgs e)
         {
             if (IsHandleCreated && chart1.Right > ClientSize.Width)
                 chart1.Width = Math.Max(0, ClientSize.Width - chart1.Left);

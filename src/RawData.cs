@@ -24,7 +24,7 @@ namespace ToolConnect
             if (CHART.InvokeRequired)
             {
                 // per invocare un metodo appartenente alla Form da un thread differente 
-                CHART.Invoke(new chart4(ManageChartRasterPlot), new object[] { CHART, x, y, min, max });
+                CHART.Invoke(new ChartDataHandler(ManageChartRasterPlot), new object[] { CHART, x, y, min, max });
             }
             else
             {

@@ -56,7 +56,7 @@ namespace ToolConnect.Tests
             RawData window = new RawData();
             window.address = experiments;
             window.form = window;
-            Call(window, "granger_Load", null, EventArgs.Empty);
+            Call(window, "RawData_Load", null, EventArgs.Empty);
             return window;
         }
 

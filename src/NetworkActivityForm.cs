@@ -51,7 +51,7 @@ namespace ToolConnect
         private void NetworkActivityForm_Load(object sender, EventArgs e)
         {
             string folder = form.address + "_timestamps" + form.phase;
-            bool text = form.outputFormatTextBox.Checked;
+            bool text = form.outputFormatCheckBox.Checked;
             double begin = form.timebegin, end = form.timefinish;
             int[] isi_counts = new int[isi_bins];
 

@@ -472,7 +472,7 @@ namespace ToolConnect
             blackToolStripMenuItem1.Checked = false;
             greenToolStripMenuItem1.Checked = false;
             yellowToolStripMenuItem1.Checked = false;
-            brownToolStripMenuItem1.Checked = false;
+            cyanToolStripMenuItem1.Checked = false;
             greyToolStripMenuItem1.Checked = false;
         }
         private void redToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -500,7 +500,7 @@ namespace ToolConnect
             blackToolStripMenuItem1.Checked = false;
             greenToolStripMenuItem1.Checked = false;
             yellowToolStripMenuItem1.Checked = false;
-            brownToolStripMenuItem1.Checked = false;
+            cyanToolStripMenuItem1.Checked = false;
             greyToolStripMenuItem1.Checked = false;
         }
         private void blackToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -528,7 +528,7 @@ namespace ToolConnect
             blackToolStripMenuItem1.Checked = true;
             greenToolStripMenuItem1.Checked = false;
             yellowToolStripMenuItem1.Checked = false;
-            brownToolStripMenuItem1.Checked = false;
+            cyanToolStripMenuItem1.Checked = false;
             greyToolStripMenuItem1.Checked = false;
         }
         private void greenToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -556,7 +556,7 @@ namespace ToolConnect
             blackToolStripMenuItem1.Checked = false;
             greenToolStripMenuItem1.Checked = true;
             yellowToolStripMenuItem1.Checked = false;
-            brownToolStripMenuItem1.Checked = false;
+            cyanToolStripMenuItem1.Checked = false;
             greyToolStripMenuItem1.Checked = false;
         }
         private void yellowToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -584,7 +584,7 @@ namespace ToolConnect
             blackToolStripMenuItem1.Checked = false;
             greenToolStripMenuItem1.Checked = false;
             yellowToolStripMenuItem1.Checked = true;
-            brownToolStripMenuItem1.Checked = false;
+            cyanToolStripMenuItem1.Checked = false;
             greyToolStripMenuItem1.Checked = false;
         }
         private void greyToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -612,10 +612,10 @@ namespace ToolConnect
             blackToolStripMenuItem1.Checked = false;
             greenToolStripMenuItem1.Checked = false;
             yellowToolStripMenuItem1.Checked = false;
-            brownToolStripMenuItem1.Checked = false;
+            cyanToolStripMenuItem1.Checked = false;
             greyToolStripMenuItem1.Checked = true;
         }
-        private void brownToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void cyanToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             if (chart1 != null)
             {
@@ -641,14 +641,14 @@ namespace ToolConnect
             blackToolStripMenuItem1.Checked = false;
             greenToolStripMenuItem1.Checked = false;
             yellowToolStripMenuItem1.Checked = false;
-            brownToolStripMenuItem1.Checked = true;
+            cyanToolStripMenuItem1.Checked = true;
             greyToolStripMenuItem1.Checked = false;
         }
         /// <summary>
         /// Line width follows the same pattern as colour: first visible series now, chart_line for
         /// later charts, and one width item checked.
         /// </summary>
-        private void ptToolStripMenuItem3_Click(object sender, EventArgs e)
+        private void pt1ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (chart1 != null)
             {
@@ -668,11 +668,11 @@ namespace ToolConnect
             }
 
             chart_line = 1;
-            ptToolStripMenuItem3.Checked = true;
-            ptToolStripMenuItem4.Checked = false;
-            ptToolStripMenuItem5.Checked = false;
+            pt1ToolStripMenuItem.Checked = true;
+            pt2ToolStripMenuItem.Checked = false;
+            pt3ToolStripMenuItem.Checked = false;
         }
-        private void ptToolStripMenuItem4_Click(object sender, EventArgs e)
+        private void pt2ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (chart1 != null)
             {
@@ -692,11 +692,11 @@ namespace ToolConnect
             }
 
             chart_line = 2;
-            ptToolStripMenuItem3.Checked = false;
-            ptToolStripMenuItem4.Checked = true;
-            ptToolStripMenuItem5.Checked = false;
+            pt1ToolStripMenuItem.Checked = false;
+            pt2ToolStripMenuItem.Checked = true;
+            pt3ToolStripMenuItem.Checked = false;
         }
-        private void ptToolStripMenuItem5_Click(object sender, EventArgs e)
+        private void pt3ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (chart1 != null)
             {
@@ -716,9 +716,9 @@ namespace ToolConnect
             }
 
             chart_line = 3;
-            ptToolStripMenuItem3.Checked = false;
-            ptToolStripMenuItem4.Checked = false;
-            ptToolStripMenuItem5.Checked = true;
+            pt1ToolStripMenuItem.Checked = false;
+            pt2ToolStripMenuItem.Checked = false;
+            pt3ToolStripMenuItem.Checked = true;
         }
 
         /// <summary>

@@ -38,12 +38,12 @@ namespace ToolConnect
 			this.menuStrip1 = new System.Windows.Forms.MenuStrip();
 			this.optionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.spikeDetectionAlgorithmToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.sTDPToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.sDDTToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.pTSDToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+			this.threshComputToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuAutoThreshComput = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItemManualThreshComput = new System.Windows.Forms.ToolStripMenuItem();
-			this.toolStripMenuItem4 = new System.Windows.Forms.ToolStripMenuItem();
+			this.plotOptionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.colorToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
 			this.blueToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
 			this.redToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
@@ -51,11 +51,11 @@ namespace ToolConnect
 			this.greenToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
 			this.yellowToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
 			this.greyToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-			this.brownToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+			this.cyanToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
 			this.lineWidthToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-			this.ptToolStripMenuItem3 = new System.Windows.Forms.ToolStripMenuItem();
-			this.ptToolStripMenuItem4 = new System.Windows.Forms.ToolStripMenuItem();
-			this.ptToolStripMenuItem5 = new System.Windows.Forms.ToolStripMenuItem();
+			this.pt1ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.pt2ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.pt3ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.selectExperimentList = new System.Windows.Forms.CheckedListBox();
 			this.selectPhaseList = new System.Windows.Forms.CheckedListBox();
 			this.playDataButton = new System.Windows.Forms.Button();
@@ -76,7 +76,7 @@ namespace ToolConnect
 			this.nSDLabel = new System.Windows.Forms.Label();
 			this.coverageNWinLabel = new System.Windows.Forms.Label();
 			this.slidingWinLabel = new System.Windows.Forms.Label();
-			this.outputFormatTextBox = new System.Windows.Forms.CheckBox();
+			this.outputFormatCheckBox = new System.Windows.Forms.CheckBox();
 			this.progressSpikeDetLabel = new System.Windows.Forms.Label();
 			this.progressBarSpikeDet = new System.Windows.Forms.ProgressBar();
 			this.rpTextBox = new System.Windows.Forms.TextBox();
@@ -100,7 +100,7 @@ namespace ToolConnect
 			this.viewThreshButton = new System.Windows.Forms.Button();
 			this.listBoxChannels = new System.Windows.Forms.ListBox();
 			this.meanThreshValueLabel = new System.Windows.Forms.Label();
-			this.label20 = new System.Windows.Forms.Label();
+			this.spikeDetTimeLabel = new System.Windows.Forms.Label();
 			this.runControlTestCheckBox = new System.Windows.Forms.CheckBox();
 			this.tolleranceTextBox = new System.Windows.Forms.TextBox();
 			this.tolleranceLabel = new System.Windows.Forms.Label();
@@ -260,7 +260,7 @@ namespace ToolConnect
 			this.menuStrip1.ImageScalingSize = new System.Drawing.Size(20, 20);
 			this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
 				this.optionsToolStripMenuItem,
-				this.toolStripMenuItem4
+				this.plotOptionsToolStripMenuItem
 			});
 			this.menuStrip1.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.HorizontalStackWithOverflow;
 			this.menuStrip1.Location = new System.Drawing.Point(0, 0);
@@ -275,7 +275,7 @@ namespace ToolConnect
 			this.optionsToolStripMenuItem.BackColor = System.Drawing.Color.DeepSkyBlue;
 			this.optionsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 				this.spikeDetectionAlgorithmToolStripMenuItem,
-				this.toolStripMenuItem1
+				this.threshComputToolStripMenuItem
 			});
 			this.optionsToolStripMenuItem.Name = "optionsToolStripMenuItem";
 			this.optionsToolStripMenuItem.Size = new System.Drawing.Size(258, 36);
@@ -285,23 +285,23 @@ namespace ToolConnect
 			//spikeDetectionAlgorithmToolStripMenuItem
 			//
 			this.spikeDetectionAlgorithmToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-				this.sTDPToolStripMenuItem,
+				this.sDDTToolStripMenuItem,
 				this.pTSDToolStripMenuItem
 			});
 			this.spikeDetectionAlgorithmToolStripMenuItem.Name = "spikeDetectionAlgorithmToolStripMenuItem";
 			this.spikeDetectionAlgorithmToolStripMenuItem.Size = new System.Drawing.Size(396, 38);
 			this.spikeDetectionAlgorithmToolStripMenuItem.Text = "Spike Detection Algorithm";
 			//
-			//sTDPToolStripMenuItem
+			//sDDTToolStripMenuItem
 			//
-			this.sTDPToolStripMenuItem.BackColor = System.Drawing.Color.LightGoldenrodYellow;
-			this.sTDPToolStripMenuItem.Checked = true;
-			this.sTDPToolStripMenuItem.CheckOnClick = true;
-			this.sTDPToolStripMenuItem.CheckState = System.Windows.Forms.CheckState.Checked;
-			this.sTDPToolStripMenuItem.Name = "sTDPToolStripMenuItem";
-			this.sTDPToolStripMenuItem.Size = new System.Drawing.Size(174, 38);
-			this.sTDPToolStripMenuItem.Text = "SDDT";
-			this.sTDPToolStripMenuItem.Click += new System.EventHandler(this.sTDPToolStripMenuItem_Click);
+			this.sDDTToolStripMenuItem.BackColor = System.Drawing.Color.LightGoldenrodYellow;
+			this.sDDTToolStripMenuItem.Checked = true;
+			this.sDDTToolStripMenuItem.CheckOnClick = true;
+			this.sDDTToolStripMenuItem.CheckState = System.Windows.Forms.CheckState.Checked;
+			this.sDDTToolStripMenuItem.Name = "sDDTToolStripMenuItem";
+			this.sDDTToolStripMenuItem.Size = new System.Drawing.Size(174, 38);
+			this.sDDTToolStripMenuItem.Text = "SDDT";
+			this.sDDTToolStripMenuItem.Click += new System.EventHandler(this.sDDTToolStripMenuItem_Click);
 			//
 			//pTSDToolStripMenuItem
 			//
@@ -311,15 +311,15 @@ namespace ToolConnect
 			this.pTSDToolStripMenuItem.Text = "PTSD";
 			this.pTSDToolStripMenuItem.Click += new System.EventHandler(this.pTSDToolStripMenuItem_Click);
 			//
-			//toolStripMenuItem1
+			//threshComputToolStripMenuItem
 			//
-			this.toolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.threshComputToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 				this.toolStripMenuAutoThreshComput,
 				this.toolStripMenuItemManualThreshComput
 			});
-			this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-			this.toolStripMenuItem1.Size = new System.Drawing.Size(396, 38);
-			this.toolStripMenuItem1.Text = "Threshold Computation";
+			this.threshComputToolStripMenuItem.Name = "threshComputToolStripMenuItem";
+			this.threshComputToolStripMenuItem.Size = new System.Drawing.Size(396, 38);
+			this.threshComputToolStripMenuItem.Text = "Threshold Computation";
 			//
 			//toolStripMenuAutoThreshComput
 			//
@@ -341,17 +341,17 @@ namespace ToolConnect
 			this.toolStripMenuItemManualThreshComput.Text = "Manual Selection";
 			this.toolStripMenuItemManualThreshComput.Click += new System.EventHandler(this.manualThreshComputStripMenuItem_Click);
 			//
-			//toolStripMenuItem4
+			//plotOptionsToolStripMenuItem
 			//
-			this.toolStripMenuItem4.BackColor = System.Drawing.Color.Transparent;
-			this.toolStripMenuItem4.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.plotOptionsToolStripMenuItem.BackColor = System.Drawing.Color.Transparent;
+			this.plotOptionsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 				this.colorToolStripMenuItem1,
 				this.lineWidthToolStripMenuItem1
 			});
-			this.toolStripMenuItem4.Name = "toolStripMenuItem4";
-			this.toolStripMenuItem4.Size = new System.Drawing.Size(159, 36);
-			this.toolStripMenuItem4.Text = "Plot Options";
-			this.toolStripMenuItem4.Visible = false;
+			this.plotOptionsToolStripMenuItem.Name = "plotOptionsToolStripMenuItem";
+			this.plotOptionsToolStripMenuItem.Size = new System.Drawing.Size(159, 36);
+			this.plotOptionsToolStripMenuItem.Text = "Plot Options";
+			this.plotOptionsToolStripMenuItem.Visible = false;
 			//
 			//colorToolStripMenuItem1
 			//
@@ -362,7 +362,7 @@ namespace ToolConnect
 				this.greenToolStripMenuItem1,
 				this.yellowToolStripMenuItem1,
 				this.greyToolStripMenuItem1,
-				this.brownToolStripMenuItem1
+				this.cyanToolStripMenuItem1
 			});
 			this.colorToolStripMenuItem1.Name = "colorToolStripMenuItem1";
 			this.colorToolStripMenuItem1.Size = new System.Drawing.Size(229, 38);
@@ -412,46 +412,46 @@ namespace ToolConnect
 			this.greyToolStripMenuItem1.Text = "Grey";
 			this.greyToolStripMenuItem1.Click += new System.EventHandler(this.greyToolStripMenuItem1_Click);
 			//
-			//brownToolStripMenuItem1
+			//cyanToolStripMenuItem1
 			//
-			this.brownToolStripMenuItem1.Name = "brownToolStripMenuItem1";
-			this.brownToolStripMenuItem1.Size = new System.Drawing.Size(183, 38);
-			this.brownToolStripMenuItem1.Text = "Cyan";
-			this.brownToolStripMenuItem1.Click += new System.EventHandler(this.brownToolStripMenuItem1_Click);
+			this.cyanToolStripMenuItem1.Name = "cyanToolStripMenuItem1";
+			this.cyanToolStripMenuItem1.Size = new System.Drawing.Size(183, 38);
+			this.cyanToolStripMenuItem1.Text = "Cyan";
+			this.cyanToolStripMenuItem1.Click += new System.EventHandler(this.cyanToolStripMenuItem1_Click);
 			//
 			//lineWidthToolStripMenuItem1
 			//
 			this.lineWidthToolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-				this.ptToolStripMenuItem3,
-				this.ptToolStripMenuItem4,
-				this.ptToolStripMenuItem5
+				this.pt1ToolStripMenuItem,
+				this.pt2ToolStripMenuItem,
+				this.pt3ToolStripMenuItem
 			});
 			this.lineWidthToolStripMenuItem1.Name = "lineWidthToolStripMenuItem1";
 			this.lineWidthToolStripMenuItem1.Size = new System.Drawing.Size(229, 38);
 			this.lineWidthToolStripMenuItem1.Text = "Line Width";
 			//
-			//ptToolStripMenuItem3
+			//pt1ToolStripMenuItem
 			//
-			this.ptToolStripMenuItem3.Checked = true;
-			this.ptToolStripMenuItem3.CheckState = System.Windows.Forms.CheckState.Checked;
-			this.ptToolStripMenuItem3.Name = "ptToolStripMenuItem3";
-			this.ptToolStripMenuItem3.Size = new System.Drawing.Size(156, 38);
-			this.ptToolStripMenuItem3.Text = "1 pt";
-			this.ptToolStripMenuItem3.Click += new System.EventHandler(this.ptToolStripMenuItem3_Click);
+			this.pt1ToolStripMenuItem.Checked = true;
+			this.pt1ToolStripMenuItem.CheckState = System.Windows.Forms.CheckState.Checked;
+			this.pt1ToolStripMenuItem.Name = "pt1ToolStripMenuItem";
+			this.pt1ToolStripMenuItem.Size = new System.Drawing.Size(156, 38);
+			this.pt1ToolStripMenuItem.Text = "1 pt";
+			this.pt1ToolStripMenuItem.Click += new System.EventHandler(this.pt1ToolStripMenuItem_Click);
 			//
-			//ptToolStripMenuItem4
+			//pt2ToolStripMenuItem
 			//
-			this.ptToolStripMenuItem4.Name = "ptToolStripMenuItem4";
-			this.ptToolStripMenuItem4.Size = new System.Drawing.Size(156, 38);
-			this.ptToolStripMenuItem4.Text = "2 pt";
-			this.ptToolStripMenuItem4.Click += new System.EventHandler(this.ptToolStripMenuItem4_Click);
+			this.pt2ToolStripMenuItem.Name = "pt2ToolStripMenuItem";
+			this.pt2ToolStripMenuItem.Size = new System.Drawing.Size(156, 38);
+			this.pt2ToolStripMenuItem.Text = "2 pt";
+			this.pt2ToolStripMenuItem.Click += new System.EventHandler(this.pt2ToolStripMenuItem_Click);
 			//
-			//ptToolStripMenuItem5
+			//pt3ToolStripMenuItem
 			//
-			this.ptToolStripMenuItem5.Name = "ptToolStripMenuItem5";
-			this.ptToolStripMenuItem5.Size = new System.Drawing.Size(156, 38);
-			this.ptToolStripMenuItem5.Text = "3 pt";
-			this.ptToolStripMenuItem5.Click += new System.EventHandler(this.ptToolStripMenuItem5_Click);
+			this.pt3ToolStripMenuItem.Name = "pt3ToolStripMenuItem";
+			this.pt3ToolStripMenuItem.Size = new System.Drawing.Size(156, 38);
+			this.pt3ToolStripMenuItem.Text = "3 pt";
+			this.pt3ToolStripMenuItem.Click += new System.EventHandler(this.pt3ToolStripMenuItem_Click);
 			//
 			//selectExperimentList
 			//
@@ -678,19 +678,19 @@ namespace ToolConnect
 			this.slidingWinLabel.Text = "Sliding Window (ms)";
 			this.slidingWinLabel.Visible = false;
 			//
-			//outputFormatTextBox
+			//outputFormatCheckBox
 			//
-			this.outputFormatTextBox.AutoSize = true;
-			this.outputFormatTextBox.BackColor = System.Drawing.Color.DeepSkyBlue;
-			this.outputFormatTextBox.Font = new System.Drawing.Font("Microsoft Sans Serif", 7.875f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, Convert.ToByte(0));
-			this.outputFormatTextBox.Location = new System.Drawing.Point(28, 1044);
-			this.outputFormatTextBox.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
-			this.outputFormatTextBox.Name = "outputFormatTextBox";
-			this.outputFormatTextBox.Size = new System.Drawing.Size(334, 29);
-			this.outputFormatTextBox.TabIndex = 121;
-			this.outputFormatTextBox.Text = "Output: Text File Time Stamps";
-			this.outputFormatTextBox.UseVisualStyleBackColor = false;
-			this.outputFormatTextBox.Visible = false;
+			this.outputFormatCheckBox.AutoSize = true;
+			this.outputFormatCheckBox.BackColor = System.Drawing.Color.DeepSkyBlue;
+			this.outputFormatCheckBox.Font = new System.Drawing.Font("Microsoft Sans Serif", 7.875f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, Convert.ToByte(0));
+			this.outputFormatCheckBox.Location = new System.Drawing.Point(28, 1044);
+			this.outputFormatCheckBox.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
+			this.outputFormatCheckBox.Name = "outputFormatCheckBox";
+			this.outputFormatCheckBox.Size = new System.Drawing.Size(334, 29);
+			this.outputFormatCheckBox.TabIndex = 121;
+			this.outputFormatCheckBox.Text = "Output: Text File Time Stamps";
+			this.outputFormatCheckBox.UseVisualStyleBackColor = false;
+			this.outputFormatCheckBox.Visible = false;
 			//
 			//progressSpikeDetLabel
 			//
@@ -964,18 +964,18 @@ namespace ToolConnect
 			this.meanThreshValueLabel.Text = "mean threshold value (all channels): ";
 			this.meanThreshValueLabel.Visible = false;
 			//
-			//label20
+			//spikeDetTimeLabel
 			//
-			this.label20.AutoSize = true;
-			this.label20.Font = new System.Drawing.Font("Microsoft Sans Serif", 6.5f, System.Drawing.FontStyle.Bold);
-			this.label20.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
-			this.label20.Location = new System.Drawing.Point(1344, 1239);
-			this.label20.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-			this.label20.Name = "label20";
-			this.label20.Size = new System.Drawing.Size(72, 22);
-			this.label20.TabIndex = 146;
-			this.label20.Text = "[Time:]";
-			this.label20.Visible = false;
+			this.spikeDetTimeLabel.AutoSize = true;
+			this.spikeDetTimeLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 6.5f, System.Drawing.FontStyle.Bold);
+			this.spikeDetTimeLabel.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
+			this.spikeDetTimeLabel.Location = new System.Drawing.Point(1344, 1239);
+			this.spikeDetTimeLabel.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+			this.spikeDetTimeLabel.Name = "spikeDetTimeLabel";
+			this.spikeDetTimeLabel.Size = new System.Drawing.Size(72, 22);
+			this.spikeDetTimeLabel.TabIndex = 146;
+			this.spikeDetTimeLabel.Text = "[Time:]";
+			this.spikeDetTimeLabel.Visible = false;
 			//
 			//runControlTestCheckBox
 			//
@@ -1158,7 +1158,7 @@ namespace ToolConnect
 			this.Controls.Add(this.relevanceLabel);
 			this.Controls.Add(this.relevanceTextBox);
 			this.Controls.Add(this.runControlTestCheckBox);
-			this.Controls.Add(this.label20);
+			this.Controls.Add(this.spikeDetTimeLabel);
 			this.Controls.Add(this.meanThreshValueLabel);
 			this.Controls.Add(this.listBoxChannels);
 			this.Controls.Add(this.viewThreshButton);
@@ -1178,7 +1178,7 @@ namespace ToolConnect
 			this.Controls.Add(this.rpTextBox);
 			this.Controls.Add(this.progressSpikeDetLabel);
 			this.Controls.Add(this.progressBarSpikeDet);
-			this.Controls.Add(this.outputFormatTextBox);
+			this.Controls.Add(this.outputFormatCheckBox);
 			this.Controls.Add(this.slidingWinLabel);
 			this.Controls.Add(this.coverageNWinLabel);
 			this.Controls.Add(this.winDurationLabel);
@@ -1240,12 +1240,12 @@ namespace ToolConnect
 		private System.Windows.Forms.MenuStrip menuStrip1;
 		private System.Windows.Forms.ToolStripMenuItem optionsToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem spikeDetectionAlgorithmToolStripMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem sTDPToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem sDDTToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem pTSDToolStripMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem threshComputToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem toolStripMenuAutoThreshComput;
 		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemManualThreshComput;
-		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem4;
+		private System.Windows.Forms.ToolStripMenuItem plotOptionsToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem colorToolStripMenuItem1;
 		private System.Windows.Forms.ToolStripMenuItem blueToolStripMenuItem1;
 		private System.Windows.Forms.ToolStripMenuItem redToolStripMenuItem1;
@@ -1253,11 +1253,11 @@ namespace ToolConnect
 		private System.Windows.Forms.ToolStripMenuItem greenToolStripMenuItem1;
 		private System.Windows.Forms.ToolStripMenuItem yellowToolStripMenuItem1;
 		private System.Windows.Forms.ToolStripMenuItem greyToolStripMenuItem1;
-		private System.Windows.Forms.ToolStripMenuItem brownToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem cyanToolStripMenuItem1;
 		private System.Windows.Forms.ToolStripMenuItem lineWidthToolStripMenuItem1;
-		private System.Windows.Forms.ToolStripMenuItem ptToolStripMenuItem3;
-		private System.Windows.Forms.ToolStripMenuItem ptToolStripMenuItem4;
-		private System.Windows.Forms.ToolStripMenuItem ptToolStripMenuItem5;
+		private System.Windows.Forms.ToolStripMenuItem pt1ToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem pt2ToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem pt3ToolStripMenuItem;
 		private System.Windows.Forms.CheckedListBox selectExperimentList;
 		private System.Windows.Forms.CheckedListBox selectPhaseList;
 		private System.Windows.Forms.Button playDataButton;
@@ -1278,7 +1278,7 @@ namespace ToolConnect
 		private System.Windows.Forms.Label nSDLabel;
 		private System.Windows.Forms.Label coverageNWinLabel;
 		private System.Windows.Forms.Label slidingWinLabel;
-		internal System.Windows.Forms.CheckBox outputFormatTextBox;
+		internal System.Windows.Forms.CheckBox outputFormatCheckBox;
 		private System.Windows.Forms.Label progressSpikeDetLabel;
 		private System.Windows.Forms.ProgressBar progressBarSpikeDet;
 		private System.Windows.Forms.TextBox rpTextBox;
@@ -1302,7 +1302,7 @@ namespace ToolConnect
 		private System.Windows.Forms.Button viewThreshButton;
 		private System.Windows.Forms.ListBox listBoxChannels;
 		private System.Windows.Forms.Label meanThreshValueLabel;
-		private System.Windows.Forms.Label label20;
+		private System.Windows.Forms.Label spikeDetTimeLabel;
 		private System.Windows.Forms.CheckBox runControlTestCheckBox;
 		private System.Windows.Forms.TextBox tolleranceTextBox;
 		private System.Windows.Forms.Label tolleranceLabel;

@@ -15,7 +15,7 @@ namespace ToolConnect
             // The run time shown covers the interval from time_now to completion.
             string sh_time = System.DateTime.Now.ToString();
             string pre_string = "[" + time_now + " to: " + sh_time + "]";
-            upLabel(label20, false, pre_string);
+            upLabel(spikeDetTimeLabel, false, pre_string);
             if (system_format != "APS") {
                 // For formats other than APS the detected spikes can also be plotted with the raw
                 // data.

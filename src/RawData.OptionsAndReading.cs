@@ -31,7 +31,7 @@ namespace ToolConnect
             spikeDetButton.Visible = false;
 
             optionsToolStripMenuItem.Visible = false;
-            toolStripMenuItem4.Visible = false;
+            plotOptionsToolStripMenuItem.Visible = false;
             nSDLabel.Visible = false;
             winDurationLabel.Visible = false;
             coverageNWinLabel.Visible = false;
@@ -81,7 +81,7 @@ namespace ToolConnect
             labelFrameWidth.Visible = false;
             labelSpeed.Visible = false;
             runControlTestCheckBox.Visible = false;
-            outputFormatTextBox.Visible = false;
+            outputFormatCheckBox.Visible = false;
             meanThreshValueLabel.Visible = false;
 
             excludedChLabel.Visible = false;
@@ -105,8 +105,8 @@ namespace ToolConnect
 
             // Reset Chosen Spike Detection Algorithm
             pTSDToolStripMenuItem.Checked = false;
-            sTDPToolStripMenuItem.Checked = true;
-            sTDPToolStripMenuItem.BackColor = Color.LightGoldenrodYellow;
+            sDDTToolStripMenuItem.Checked = true;
+            sDDTToolStripMenuItem.BackColor = Color.LightGoldenrodYellow;
             pTSDToolStripMenuItem.BackColor = Color.Transparent;
             toolStripMenuAutoThreshComput.BackColor = Color.LightGoldenrodYellow;
             toolStripMenuItemManualThreshComput.BackColor = Color.Transparent;
@@ -325,12 +325,12 @@ namespace ToolConnect
         /// Function that implements the choice to use the spike times detection algorithm, this is  based on the
         /// its number of deviations from the mean signal.
         /// </summary>
-        private void sTDPToolStripMenuItem_Click(object sender, EventArgs e)
+        private void sDDTToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Select/unselect the needed item
             pTSDToolStripMenuItem.Checked = false;
-            sTDPToolStripMenuItem.Checked = true;
-            sTDPToolStripMenuItem.BackColor = Color.LightGoldenrodYellow;
+            sDDTToolStripMenuItem.Checked = true;
+            sDDTToolStripMenuItem.BackColor = Color.LightGoldenrodYellow;
             pTSDToolStripMenuItem.BackColor = Color.Transparent;
 
             // Set consistent the algorithm label
@@ -354,9 +354,9 @@ namespace ToolConnect
         private void pTSDToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Select/unselect the needed item
-            sTDPToolStripMenuItem.Checked = false;
+            sDDTToolStripMenuItem.Checked = false;
             pTSDToolStripMenuItem.Checked = true;
-            sTDPToolStripMenuItem.BackColor = Color.Transparent;
+            sDDTToolStripMenuItem.BackColor = Color.Transparent;
             pTSDToolStripMenuItem.BackColor = Color.LightGoldenrodYellow;
 
             // Set consistent the algorithm label

@@ -301,10 +301,10 @@ namespace ToolConnect
                 
 
                 // which_algo 1 selects the SDDT detector and 2 the PTSD detector;
-                // outputFormatTextBox checked means text output, otherwise binary.
+                // outputFormatCheckBox checked means text output, otherwise binary.
                 if (which_algo == 1)
                 {
-                    if (outputFormatTextBox.Checked == false)
+                    if (outputFormatCheckBox.Checked == false)
                     {                        
                         int step = 0;
                         // One channel per task; the shared step counter is passed by ref to every
@@ -331,7 +331,7 @@ namespace ToolConnect
 
                     // Refractory period converted from ms to samples, rounded up.
                     int refractory_periodSample = (int)Math.Ceiling((refractory_period * fs) / 1000);
-                    if (outputFormatTextBox.Checked == false)
+                    if (outputFormatCheckBox.Checked == false)
                     {
                         int elec = 0;
                         Parallel.For((int)electrode, (int)channels, (int channel) =>                            
@@ -648,13 +648,13 @@ namespace ToolConnect
   
 
 
-                    if (which_algo == 1 && outputFormatTextBox.Checked == false)
+                    if (which_algo == 1 && outputFormatCheckBox.Checked == false)
                     {
                         // The current cycle and the last cycle index are passed in so the detector
                         // can tell when the final chunk arrives.
                         sDDT_APS(cycle_idx, cycles_comput - 1, data, channel, sd_threshold_values[channel], appos, stop, peak_life_time_, samples_step, addressFiles, ((int)channels-1), ref step);
                     }
-                    else if (which_algo == 1 && outputFormatTextBox.Checked == true)
+                    else if (which_algo == 1 && outputFormatCheckBox.Checked == true)
                     {
 
                         sDDT_APS_text(cycle_idx, cycles_comput - 1, data, channel, sd_threshold_values[channel], appos, stop, peak_life_time_, samples_step, addressFiles, ((int)channels - 1), ref step);
@@ -666,7 +666,7 @@ namespace ToolConnect
                         if (int.TryParse(overlapTextBox.Text, out overlapValue)) overlap = overlapValue;
                         if (double.TryParse(rpTextBox.Text, out parse)) refractory_period = parse;
                         int refractory_periodSampl = (int)Math.Ceiling((refractory_period * fs) / 1000);
-                        if (outputFormatTextBox.Checked)
+                        if (outputFormatCheckBox.Checked)
                             pTSD_APS_text(cycle_idx, cycles_comput - 1, data, channel, sd_threshold_values[channel], appos, samples_step, addressFiles, ((int)channels-1), ref step, overlap, peak_life_time_, refractory_periodSampl);
                         else
                             pTSD_APS(cycle_idx, cycles_comput - 1, data, channel, sd_threshold_values[channel], appos, samples_step, addressFiles, ((int)channels-1), ref step, overlap, peak_life_time_, refractory_periodSampl);
@@ -786,7 +786,7 @@ namespace ToolConnect
             double rate = 1000 / fs; //rate espresso in ms
             int dato = 0;
             long conta = 0;
-            if (outputFormatTextBox.Checked == true)
+            if (outputFormatCheckBox.Checked == true)
             {
                 string strPath = getSelectedChannelFileName(entries, k_tot, false); //false -> text, true-> binary
 
@@ -1046,7 +1046,7 @@ namespace ToolConnect
                 }
                 try
                 {
-                    if (outputFormatTextBox.Checked)
+                    if (outputFormatCheckBox.Checked)
                     {
                         // Reads timestamps in order while they fall inside this frame; those
                         // before it are skipped.
@@ -1100,7 +1100,7 @@ namespace ToolConnect
                 try
                 {
 
-                    if (outputFormatTextBox.Checked)
+                    if (outputFormatCheckBox.Checked)
                     {
                         while (dat < start_samp) dat = int.Parse(El_k2_txt.ReadLine());
 
@@ -1177,7 +1177,7 @@ namespace ToolConnect
 
             }
             optionsToolStripMenuItem.Visible = true;
-            toolStripMenuItem4.Visible = true;
+            plotOptionsToolStripMenuItem.Visible = true;
             nSDLabel.Visible = true;
             winDurationLabel.Visible = true;
             coverageNWinLabel.Visible = true;
@@ -1241,7 +1241,7 @@ namespace ToolConnect
             staticImageButton.Visible = true;
             staticImageButton.Enabled = true;
 
-            outputFormatTextBox.Visible = true;
+            outputFormatCheckBox.Visible = true;
             runControlTestCheckBox.Visible = true;
             spikeDetButton.Visible = true;
 

@@ -126,7 +126,7 @@ namespace ToolConnect
                     // Text output is read line by line and binary output as int32 values. In both
                     // cases the two size values in the header are skipped so the reader starts at
                     // the first timestamp.
-                    if (outputFormatTextBox.Checked)
+                    if (outputFormatCheckBox.Checked)
                     {
                         electrode_kn = new FileStream(getSelectedChannelFileName(Files1, sel_channel, false), FileMode.Open);
                         El_k2_txt = new StreamReader(electrode_kn);
@@ -750,7 +750,7 @@ namespace ToolConnect
             startReadingButton.Enabled = true;  
             spikeDetButton.Visible = false;
             optionsToolStripMenuItem.Visible = false;
-            toolStripMenuItem4.Visible = false;
+            plotOptionsToolStripMenuItem.Visible = false;
             nSDLabel.Visible = false;
             winDurationLabel.Visible = false;
             coverageNWinLabel.Visible = false;
@@ -805,7 +805,7 @@ namespace ToolConnect
             staticImageButton.Visible = false;
 
             runControlTestCheckBox.Visible = false;
-            outputFormatTextBox.Visible = false;
+            outputFormatCheckBox.Visible = false;
 
             meanThreshValueLabel.Visible = false;
             excludedChLabel.Visible = false;
@@ -822,8 +822,8 @@ namespace ToolConnect
             toolStripMenuItemManualThreshComput.Checked = false;
             threshTypeLabel.Text = "Threshold Computation (Automatic)";
             pTSDToolStripMenuItem.Checked = false;   
-            sTDPToolStripMenuItem.Checked = true;
-            sTDPToolStripMenuItem.BackColor = System.Drawing.Color.LightGoldenrodYellow;
+            sDDTToolStripMenuItem.Checked = true;
+            sDDTToolStripMenuItem.BackColor = System.Drawing.Color.LightGoldenrodYellow;
             pTSDToolStripMenuItem.BackColor = System.Drawing.Color.Transparent;
             which_algo =1;
             SpikeDetTypeLabel.Text = "Spike Detection - 'SDDT'";

@@ -72,14 +72,14 @@ namespace ToolConnect.Tests
         // A threshold of 3 sd gives tens of noise spikes a block, so many electrodes reach 100
         // spikes only over both blocks; a threshold of 1 sd gives more spikes in a block than
         // one per peak duration (8 samples), as the refractory period (2 samples) is shorter.
-        [InlineData("sTDPToolStripMenuItem_Click", "3")]
+        [InlineData("sDDTToolStripMenuItem_Click", "3")]
         [InlineData("pTSDToolStripMenuItem_Click", "3")]
         [InlineData("pTSDToolStripMenuItem_Click", "1")]
         public void TextSpikeFilesOverTwoBlocksHoldTheCountedSpikes(string algorithm, string nSD)
         {
             Window.Click(window, algorithm);
             Window.Type(window, "nSDTextBox", nSD);
-            Window.Get<System.Windows.Forms.CheckBox>(window, "outputFormatTextBox").Checked = true;
+            Window.Get<System.Windows.Forms.CheckBox>(window, "outputFormatCheckBox").Checked = true;
             Window.Detect(window);
 
             string[] files = System.IO.Directory.GetFiles(window.address + "_timestamps" + window.phase);

@@ -37,7 +37,7 @@ namespace ToolConnect.Tests
         public void TheStaticImageDrawsTheIntervalOfTheElectrodeInTheChosenColourAndWidth()
         {
             Window.Click(window, "redToolStripMenuItem1_Click");
-            Window.Click(window, "ptToolStripMenuItem5_Click");
+            Window.Click(window, "pt3ToolStripMenuItem_Click");
             Window.Type(window, "startIntervalTextBox", "400");
             Window.Type(window, "endIntervalTextBox", "500");
             Window.Click(window, "staticImageButton_Click");
@@ -91,13 +91,13 @@ namespace ToolConnect.Tests
         }
 
         [Theory]
-        [InlineData("sTDPToolStripMenuItem_Click", "autoThreshComputStripMenuItem_Click", false)]
+        [InlineData("sDDTToolStripMenuItem_Click", "autoThreshComputStripMenuItem_Click", false)]
         [InlineData("pTSDToolStripMenuItem_Click", "manualThreshComputStripMenuItem_Click", true)]
         public void SpikeDetectionWritesThePlantedSpikesOfEachElectrode(string algorithm, string threshold, bool text)
         {
             Window.Click(window, algorithm);
             Window.Click(window, threshold);
-            Window.Get<CheckBox>(window, "outputFormatTextBox").Checked = text;
+            Window.Get<CheckBox>(window, "outputFormatCheckBox").Checked = text;
             Window.Detect(window);
 
             string extension = text ? ".txt" : ".bin";
@@ -119,7 +119,7 @@ namespace ToolConnect.Tests
             int[] binary = Window.SpikeFile(window, "Ch_78.bin");
             Assert.True(binary[1] > 100000 / 40);
 
-            Window.Get<CheckBox>(window, "outputFormatTextBox").Checked = true;
+            Window.Get<CheckBox>(window, "outputFormatCheckBox").Checked = true;
             Window.Detect(window);
             Assert.Equal(binary, Window.SpikeFile(window, "Ch_78.txt"));
         }
@@ -260,7 +260,7 @@ namespace ToolConnect.Tests
         [InlineData(true)]
         public void PlaybackWithSpikesResumesAfterPauseAndStops(bool text)
         {
-            Window.Get<CheckBox>(window, "outputFormatTextBox").Checked = text;
+            Window.Get<CheckBox>(window, "outputFormatCheckBox").Checked = text;
             Window.Detect(window);
             Window.Click(window, "rasterPlotButtonStatic_Click");
             Window.Finish(window, "backgroundWorkerRasterPlot");

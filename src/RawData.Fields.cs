@@ -56,7 +56,7 @@ namespace ToolConnect
         private double chart_min, chart_max;
         private float inner_x = 10, inner_y = 5;
         private int sel_channel;
-        private int samples_for_one_milli;
+        private int samples_per_frame;
         private int speed = 1000;
         private int nsamples_end;
         private int is_stopped, is_freezed;

@@ -402,7 +402,7 @@ namespace ToolConnect
             // fs / 1000 is samples per millisecond; at 10000 Hz and a frame width of 250 ms this
             // gives 10 * 250 = 2500 samples per frame. A value over 1000 is clamped to 1000 before
             // the product is taken.
-            samples_for_one_milli = (int)((fs / 1000) * number);
+            samples_per_frame = (int)((fs / 1000) * number);
             // The text already parsed above, so this second parse cannot throw here. Writing
             // "1000" back re-raises TextChanged, which then takes the clamped branch once and
             // stops because the text no longer exceeds 1000.
@@ -459,17 +459,15 @@ namespace ToolConnect
                 string stringexp1 = Directory.GetDirectories(exp2)[0];
                 int selected_index = 0;
                 String[] phases_name;
-                String phase_name_firstfile;
                 String headnamefile;
-                int name_lenghts;
                 H5FileId file;
                 H5GroupId root;
-                H5LIterateCallback dele;
-                ulong idx_LOOSE;
-                ArrayList phases;
+                H5LIterateCallback explore_links;
+                ulong link_index;
+                ArrayList groups;
                 ArrayList datasets;
-                string probe2;
-                Object[] values1;
+                string child_path;
+                Object[] pending;
 
                 // Find the index of the file that have to be read
                 for (int cc = 0; cc < Directory.GetDirectories(stringexp1).Length; ++cc)
@@ -488,9 +486,7 @@ namespace ToolConnect
                 phases_name = Directory.GetFiles(Directory.GetDirectories(stringexp1)[selected_index]);
                 // The first file in the phase folder is the one that is opened; any other files in
                 // that folder are ignored.
-                phase_name_firstfile = (phases_name[0]).Substring(phases_name[0].Length - 4, 4);
                 headnamefile = phases_name[0];
-                name_lenghts = headnamefile.Length;
 
                 // Open the selected file
                 H5.Open();
@@ -498,57 +494,57 @@ namespace ToolConnect
                 root = H5G.open(file, "/");
 
                 // Save all the names of the datasets contained in the file just opened in an array list
-                dele = new H5LIterateCallback(ExploreLinks);
-                idx_LOOSE = 0;
-                phases = new ArrayList();
+                explore_links = new H5LIterateCallback(ExploreLinks);
+                link_index = 0;
+                groups = new ArrayList();
                 datasets = new ArrayList();
-                H5L.iterate(root, H5IndexType.NAME, H5IterationOrder.INCREASING, ref idx_LOOSE, dele, phases);
+                H5L.iterate(root, H5IndexType.NAME, H5IterationOrder.INCREASING, ref link_index, explore_links, groups);
                 H5G.close(root);
-                probe2 = "";
-                values1 = phases.ToArray();
+                child_path = "";
+                pending = groups.ToArray();
 
                 // The group tree is walked breadth first. Each pass opens every queued path. A
                 // child that opens as a group is queued, and a child that fails to open is
                 // recorded as a dataset. The parent is removed from the queue after its first
                 // child, or after its listing when it has none, so the loop ends once every group
                 // has been walked.
-                while (values1.Length != 0)
+                while (pending.Length != 0)
                 {
-                    for (int i = 0; i < values1.Length; ++i)
+                    for (int i = 0; i < pending.Length; ++i)
                     {
-                        root = H5G.open(file, "/" + values1[i].ToString());
-                        ArrayList phases2 = new ArrayList();
-                        idx_LOOSE = 0;
-                        H5L.iterate(root, H5IndexType.NAME, H5IterationOrder.INCREASING, ref idx_LOOSE, dele, phases2);
+                        root = H5G.open(file, "/" + pending[i].ToString());
+                        ArrayList children = new ArrayList();
+                        link_index = 0;
+                        H5L.iterate(root, H5IndexType.NAME, H5IterationOrder.INCREASING, ref link_index, explore_links, children);
                         H5G.close(root);
                         int iw = 0;
-                        foreach (string ix in phases2)
+                        foreach (string ix in children)
                         {
-                            probe2 = values1[i].ToString() + "/" + ix;
+                            child_path = pending[i].ToString() + "/" + ix;
                             try
                             {
-                                root = H5G.open(file, "/" + probe2);
+                                root = H5G.open(file, "/" + child_path);
                                 H5G.close(root);
-                                phases.Add(probe2);
+                                groups.Add(child_path);
                                 // The parent is removed only once, when its first child is seen.
                                 // Removal by value deletes the first matching entry.
                                 if (iw == 0)
-                                    phases.Remove(probe2.Substring(0, probe2.LastIndexOf("/")));
+                                    groups.Remove(child_path.Substring(0, child_path.LastIndexOf("/")));
                                 ++iw;
                             }
                             catch
                             {
-                                datasets.Add("/" + probe2);
+                                datasets.Add("/" + child_path);
                                 if (iw == 0)
-                                    phases.Remove(probe2.Substring(0, probe2.LastIndexOf("/")));
+                                    groups.Remove(child_path.Substring(0, child_path.LastIndexOf("/")));
                                 ++iw;
                             }
                         }
                         // An empty group has no first child, so it is removed here.
                         if (iw == 0)
-                            phases.Remove(values1[i].ToString());
+                            groups.Remove(pending[i].ToString());
                     }
-                    values1 = phases.ToArray();
+                    pending = groups.ToArray();
                 }
 
                 // Initialize some variables
@@ -564,15 +560,15 @@ namespace ToolConnect
                     string stampat;
                     if (n.Contains("BitDepth"))
                     {
-                        H5DataSetId test_bit = H5D.open(file, n);
-                        H5D.readScalar<ushort>(test_bit, H5D.getType(test_bit), ref bitdepth);
-                        H5D.close(test_bit);
+                        H5DataSetId scalar_dataset = H5D.open(file, n);
+                        H5D.readScalar<ushort>(scalar_dataset, H5D.getType(scalar_dataset), ref bitdepth);
+                        H5D.close(scalar_dataset);
                     }
                     if (n.Contains("SamplingRate"))
                     {
-                        H5DataSetId test_bit2 = H5D.open(file, n);
-                        H5D.readScalar<double>(test_bit2, H5D.getType(test_bit2), ref fs);
-                        H5D.close(test_bit2);
+                        H5DataSetId scalar_dataset = H5D.open(file, n);
+                        H5D.readScalar<double>(scalar_dataset, H5D.getType(scalar_dataset), ref fs);
+                        H5D.close(scalar_dataset);
                         rate_read = true;
                         stampat = fs.ToString();
                         // Only the first 8 characters of the rate are displayed; the full value
@@ -591,21 +587,21 @@ namespace ToolConnect
                     }
                     if (n.Contains("MaxVolt"))
                     {
-                        H5DataSetId test_bit = H5D.open(file, n);
-                        H5D.readScalar<double>(test_bit, H5D.getType(test_bit), ref maxVolt);
-                        H5D.close(test_bit);
+                        H5DataSetId scalar_dataset = H5D.open(file, n);
+                        H5D.readScalar<double>(scalar_dataset, H5D.getType(scalar_dataset), ref maxVolt);
+                        H5D.close(scalar_dataset);
                     }
                     if (n.Contains("MinVolt"))
                     {
-                        H5DataSetId test_bit = H5D.open(file, n);
-                        H5D.readScalar<double>(test_bit, H5D.getType(test_bit), ref minVolt);
-                        H5D.close(test_bit);
+                        H5DataSetId scalar_dataset = H5D.open(file, n);
+                        H5D.readScalar<double>(scalar_dataset, H5D.getType(scalar_dataset), ref minVolt);
+                        H5D.close(scalar_dataset);
                     }
                     if (n.Contains("SignalInversion"))
                     {
-                        H5DataSetId test_bit = H5D.open(file, n);
-                        H5D.readScalar<double>(test_bit, H5D.getType(test_bit), ref signalinversion);
-                        H5D.close(test_bit);
+                        H5DataSetId scalar_dataset = H5D.open(file, n);
+                        H5D.readScalar<double>(scalar_dataset, H5D.getType(scalar_dataset), ref signalinversion);
+                        H5D.close(scalar_dataset);
                     }
                     if (n.Contains("InfoChannel"))
                     {
@@ -616,22 +612,20 @@ namespace ToolConnect
                         { break; }
 
                         H5DataSetId metaData = H5D.open(file, n);
-                        H5DataSetId test_bit = H5D.open(file, n);
 
                         H5DataSpaceId space_local_metadata = H5D.getSpace(metaData);
                         long[] dims_2 = H5S.getSimpleExtentDims(space_local_metadata);
 
-                        H5DataTypeId h5type_2 = H5D.getType(test_bit);
+                        H5DataTypeId h5type_2 = H5D.getType(metaData);
 
                         InfoChannelRow[] data_info = new InfoChannelRow[dims_2[0]];
 
                         number_of_channel = (int)dims_2[0];
                         H5Array<InfoChannelRow> dataArrayOut_2 = new H5Array<InfoChannelRow>(data_info);
 
-                        H5D.read(test_bit, h5type_2, dataArrayOut_2);
+                        H5D.read(metaData, h5type_2, dataArrayOut_2);
                         H5S.close(space_local_metadata);
                         H5D.close(metaData);
-                        H5D.close(test_bit);
 
                         // The table maps electrode labels to row indices. Labels lie in 0..88 (the
                         // 8 x 8 grid goes up to 88); MEAMCS holds every row, and at least 60.
@@ -740,14 +734,12 @@ namespace ToolConnect
             string stringexp1 = Directory.GetDirectories(exp2)[0];
             int selected_index = 0;
             String[] phases_name;
-            String phase_name_firstfile;
-            int name_lenghts;
             H5FileId file;
             H5GroupId root;
-            H5LIterateCallback dele;
-            ulong idx_LOOSE;
-            ArrayList phases;
-            Object[] values1;
+            H5LIterateCallback explore_links;
+            ulong link_index;
+            ArrayList groups;
+            Object[] pending;
             ushort bitdepth = 0;
             double signalinversion = 0;
             string stampat;
@@ -768,9 +760,7 @@ namespace ToolConnect
 
             // Save the namefile and its directory in a string Array
             phases_name = Directory.GetFiles(Directory.GetDirectories(stringexp1)[selected_index]);
-            phase_name_firstfile = (phases_name[0]).Substring(phases_name[0].Length - 4, 4);
             namefile_check = phases_name[0];
-            name_lenghts = namefile_check.Length;
 
             // Open the selected file
             H5.Open();
@@ -778,52 +768,52 @@ namespace ToolConnect
             root = H5G.open(file, "/");
 
             // Save all the names of the datasets contained in the file just opened in an array list
-            dele = new H5LIterateCallback(ExploreLinks);
-            idx_LOOSE = 0;
-            phases = new ArrayList();
+            explore_links = new H5LIterateCallback(ExploreLinks);
+            link_index = 0;
+            groups = new ArrayList();
             dataset_names = new ArrayList();
-            H5L.iterate(root, H5IndexType.NAME, H5IterationOrder.INCREASING, ref idx_LOOSE, dele, phases);
+            H5L.iterate(root, H5IndexType.NAME, H5IterationOrder.INCREASING, ref link_index, explore_links, groups);
             H5G.close(root);
             stampat = "";
-            values1 = phases.ToArray();
+            pending = groups.ToArray();
 
             // This is the same breadth-first walk as in the non-APS path, but here the dataset
             // names are kept in a field for later use.
-            while (values1.Length != 0)
+            while (pending.Length != 0)
                 {
-                    for (int i = 0; i < values1.Length; ++i)
+                    for (int i = 0; i < pending.Length; ++i)
                     {
-                        root = H5G.open(file, "/" + values1[i].ToString());
-                        ArrayList phases2 = new ArrayList();
-                        idx_LOOSE = 0;
-                        H5L.iterate(root, H5IndexType.NAME, H5IterationOrder.INCREASING, ref idx_LOOSE, dele, phases2);
+                        root = H5G.open(file, "/" + pending[i].ToString());
+                        ArrayList children = new ArrayList();
+                        link_index = 0;
+                        H5L.iterate(root, H5IndexType.NAME, H5IterationOrder.INCREASING, ref link_index, explore_links, children);
                         H5G.close(root);
                         int iw = 0;
-                        foreach (string ix in phases2)
+                        foreach (string ix in children)
                         {
-                            stampat = values1[i].ToString() + "/" + ix;
+                            stampat = pending[i].ToString() + "/" + ix;
                             try
                             {
                                 root = H5G.open(file, "/" + stampat);
                                 H5G.close(root);
-                                phases.Add(stampat);
+                                groups.Add(stampat);
                                 if (iw == 0)
-                                    phases.Remove(stampat.Substring(0, stampat.LastIndexOf("/")));
+                                    groups.Remove(stampat.Substring(0, stampat.LastIndexOf("/")));
                                 ++iw;
                             }
                             catch
                             {
                                 dataset_names.Add("/" + stampat);
                                 if (iw == 0)
-                                    phases.Remove(stampat.Substring(0, stampat.LastIndexOf("/")));
+                                    groups.Remove(stampat.Substring(0, stampat.LastIndexOf("/")));
                                 ++iw;
                             }
                         }
                         // An empty group has no first child, so it is removed here.
                         if (iw == 0)
-                            phases.Remove(values1[i].ToString());
+                            groups.Remove(pending[i].ToString());
                     }
-                    values1 = phases.ToArray();
+                    pending = groups.ToArray();
                 }
 
             stampat = "";
@@ -834,9 +824,9 @@ namespace ToolConnect
             {
                 if (n.Contains("SamplingRate"))
                 {
-                    H5DataSetId test_bit2 = H5D.open(file, n);
-                    H5D.readScalar<double>(test_bit2, H5D.getType(test_bit2), ref fs);
-                    H5D.close(test_bit2);
+                    H5DataSetId scalar_dataset = H5D.open(file, n);
+                    H5D.readScalar<double>(scalar_dataset, H5D.getType(scalar_dataset), ref fs);
+                    H5D.close(scalar_dataset);
                     stampat = fs.ToString();
                     if (stampat.Length > 8)
                     {
@@ -870,27 +860,27 @@ namespace ToolConnect
                 }
                 if (n.Contains("BitDepth"))
                 {
-                    H5DataSetId test_bit = H5D.open(file, n);
-                    H5D.readScalar<ushort>(test_bit, H5D.getType(test_bit), ref bitdepth);
-                    H5D.close(test_bit);
+                    H5DataSetId scalar_dataset = H5D.open(file, n);
+                    H5D.readScalar<ushort>(scalar_dataset, H5D.getType(scalar_dataset), ref bitdepth);
+                    H5D.close(scalar_dataset);
                 }
                 if (n.Contains("MaxVolt"))
                 {
-                    H5DataSetId test_bit = H5D.open(file, n);
-                    H5D.readScalar<double>(test_bit, H5D.getType(test_bit), ref maxVolt);
-                    H5D.close(test_bit);
+                    H5DataSetId scalar_dataset = H5D.open(file, n);
+                    H5D.readScalar<double>(scalar_dataset, H5D.getType(scalar_dataset), ref maxVolt);
+                    H5D.close(scalar_dataset);
                 }
                 if (n.Contains("MinVolt"))
                 {
-                    H5DataSetId test_bit = H5D.open(file, n);
-                    H5D.readScalar<double>(test_bit, H5D.getType(test_bit), ref minVolt);
-                    H5D.close(test_bit);
+                    H5DataSetId scalar_dataset = H5D.open(file, n);
+                    H5D.readScalar<double>(scalar_dataset, H5D.getType(scalar_dataset), ref minVolt);
+                    H5D.close(scalar_dataset);
                 }
                 if (n.Contains("SignalInversion"))
                 {
-                    H5DataSetId test_bit = H5D.open(file, n);
-                    H5D.readScalar<double>(test_bit, H5D.getType(test_bit), ref signalinversion);
-                    H5D.close(test_bit);
+                    H5DataSetId scalar_dataset = H5D.open(file, n);
+                    H5D.readScalar<double>(scalar_dataset, H5D.getType(scalar_dataset), ref signalinversion);
+                    H5D.close(scalar_dataset);
                 }
             }
             H5F.close(file);

@@ -901,7 +901,7 @@ namespace ToolConnect
         }
 
         /// <summary>
-        /// Replays the raw trace of one electrode in frames of samples_for_one_milli samples,
+        /// Replays the raw trace of one electrode in frames of samples_per_frame samples,
         /// pausing speed ms between frames; APS data is not replayed.
         /// </summary>
         private void backgroundWorkerPlayData_DoWork(object sender, DoWorkEventArgs e)
@@ -925,7 +925,7 @@ namespace ToolConnect
 
                 // Frame width in samples = ms per frame × samples per ms. Example: 20 ms at 10000
                 // Hz gives 200 samples.
-                samples_for_one_milli = (int)((fs / 1000) * pos);
+                samples_per_frame = (int)((fs / 1000) * pos);
 
                 int start_samp = 0;
                 int sel_channel = 0;
@@ -962,7 +962,7 @@ namespace ToolConnect
                 // Resumes from nsamples_end, so a pause continues where it stopped; the caller
                 // resets it when playback starts over.
                 start_samp = nsamples_end;
-                nsamples_end = start_samp + samples_for_one_milli;
+                nsamples_end = start_samp + samples_per_frame;
                 // is_stopped is set from outside to end playback; any partial frame at the end is
                 // dropped.
                 while ((is_stopped == 0) && (nsamples_end < end_samp))
@@ -983,7 +983,7 @@ namespace ToolConnect
                     System.Threading.Thread.Sleep(speed);
 
                     start_samp = nsamples_end;
-                    nsamples_end = start_samp + samples_for_one_milli;
+                    nsamples_end = start_samp + samples_per_frame;
                 }
 
                 upButton(playDataButton, true);
@@ -1011,7 +1011,7 @@ namespace ToolConnect
             double pos = 20;
             double.TryParse(textBoxSpeed.Text, out pos);
 
-            samples_for_one_milli = (int)((fs / 1000) * pos);
+            samples_per_frame = (int)((fs / 1000) * pos);
 
             double[] data = data_array_converted[sel_channel];
 
@@ -1021,7 +1021,7 @@ namespace ToolConnect
             int dims = 0;
 
             int start_samp = nsamples_end;
-            nsamples_end = start_samp + samples_for_one_milli;
+            nsamples_end = start_samp + samples_per_frame;
             // The next timestamp not yet drawn; one read past a frame is kept for the next frame.
             long dat = -1;
 
@@ -1080,7 +1080,7 @@ namespace ToolConnect
                 System.Threading.Thread.Sleep(speed);
 
                 start_samp = nsamples_end;
-                nsamples_end = start_samp + samples_for_one_milli;
+                nsamples_end = start_samp + samples_per_frame;
             }
             // specifica che faccio l'ultimo per gli eventuali sample rimanenti
             if (nsamples_end > end_samp)

@@ -208,9 +208,9 @@ namespace ToolConnect
             {
                 is_stopped = 1;
                 is_freezed = 1;
-                // Pausing steps back one millisecond's worth of samples so the frame that was on
-                // screen is drawn again when play resumes.
-                nsamples_end -= samples_for_one_milli;
+                // Pausing steps back one frame of samples so the frame that was on screen is drawn
+                // again when play resumes.
+                nsamples_end -= samples_per_frame;
                 selectExperimentList.Enabled = true;
                 selectPhaseList.Enabled = true;
                 playDataButton.Enabled = true;

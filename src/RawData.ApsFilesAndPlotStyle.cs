@@ -283,7 +283,7 @@ namespace ToolConnect
             lock (this)
             {
                 elec = elec + 1;
-                i = (int)(((double)elec / (double)(channels * cycles_comput)) * 100);
+                i = (int)(((double)elec / (channels * cycles_comput)) * 100);
                 updateProgressbar(i, progressBarSpikeDet);
             }
 

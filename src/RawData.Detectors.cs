@@ -97,7 +97,6 @@ namespace ToolConnect
                 }
                 else
                 {
-                    string curr_inp2 = textBoxElectrodeAPS.Text;
                     // Non-numeric input leaves channel_2_plot at 0, which passes the range check.
                     int.TryParse(textBoxElectrodeAPS.Text, out channel_2_plot);
                     if (channel_2_plot < 0 || channel_2_plot > number_of_channel - 1)
@@ -282,8 +281,6 @@ namespace ToolConnect
         {
             int curr_percentage = 0;
             LibraryRalmetec.add_on_function clss = new LibraryRalmetec.add_on_function();
-
-            double mean_here = mean_channels_data[channel];
 
             double min = 0;
             double max1 = 0;
@@ -839,7 +836,7 @@ namespace ToolConnect
                 BinaryWriter binary_writer1 = new BinaryWriter(FileWrite1);
                 binary_writer1.BaseStream.Seek(0, SeekOrigin.Begin);
                 //writes total number of samples of data and #spikes  according to bin_detection
-                binary_writer1.Write((int)(samples * (end_cyc + 1)));
+                binary_writer1.Write(samples * (end_cyc + 1));
                 binary_writer1.Write(spike_counts[channel]);
                 binary_writer1.Dispose();
                 FileWrite1.Close();

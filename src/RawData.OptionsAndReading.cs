@@ -640,7 +640,7 @@ namespace ToolConnect
                         }
 
                         int conversion = (int)data_info[0].conversion_factor;
-                        int exponent = (int)data_info[0].exponent;
+                        int exponent = data_info[0].exponent;
                         // The factor is scaled by 10^(exponent+6) so that counts come out in
                         // microvolts. For example, a factor of 59605 with exponent -12 gives
                         // 59605e-6, about 0.0596 µV per count. Both values are truncated to int
@@ -692,7 +692,6 @@ namespace ToolConnect
                 double mean_diff_data = 0;
                 mean_channels_data = new double[number_of_channel];
                
-                add_on_function aa = new add_on_function();
 
                 //Convert data into µV 
                 if (system_format == "MCS60")
@@ -905,7 +904,7 @@ namespace ToolConnect
             {
                 // normal case
                 samples_step = ((int)(fs * reading_blocks_length)) - 1;
-                cycles_comput = (int)Math.Floor((double)number_samples / (double)samples_step);
+                cycles_comput = (int)Math.Floor((double)number_samples / samples_step);
             }
             else
             {

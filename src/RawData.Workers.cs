@@ -41,7 +41,6 @@ namespace ToolConnect
             double temp_fs = double.Parse(fsTextBox.Text);
             if (fs != temp_fs)
                 fs = temp_fs;
-            LibraryRalmetec.add_on_function funzione = new LibraryRalmetec.add_on_function();
             string address2 = address + "_timestamps" + phase;
             // The output folder is address + "_timestamps" + phase; CreateDirectory does nothing
             // if it already exists.
@@ -75,25 +74,22 @@ namespace ToolConnect
                
                 updateProgressbar(0, progressBarSpikeDet);
 
-            long    number_samples_ = (long)number_samples;
             channels = number_of_channel;
-             long   length = number_samples * number_of_channel - 1;
              
-                double mean, sd;
+                double sd;
                 
 
                 
                 sd_threshold_values = new double[number_of_channel];
 
 
-                double[] data = new double[number_samples_];
+                double[] data = new double[number_samples];
 
                 double thr;
                 // Ceiling used by the control test: with the test on it comes from
                 // controlTestMaxThreshTextbox, otherwise it stays 100 and only seeds the running
                 // minimum.
                 double value = 100;
-                double a = 0;
 
                 // TryParse leaves nr_std and win_duration at 0 on bad input instead of throwing,
                 // so a bad entry gives zero thresholds rather than an error.
@@ -120,7 +116,7 @@ namespace ToolConnect
                     // Windows are spread evenly over the whole recording, not packed at the start.
                     // Example: 600000 samples / 180 windows gives a shift of 3333 samples between
                     // window starts.
-                    int shift = (int)Math.Round(number_samples_ / (double)nr_windows);
+                    int shift = (int)Math.Round(number_samples / (double)nr_windows);
                     for (int ch = 0; ch < channels; ch++)
                     {
                         data = data_array_converted[ch];
@@ -168,7 +164,7 @@ namespace ToolConnect
                     int start_samples = 0;
                     // Default interval runs to 10 samples before the end; when either box fails to
                     // parse, the catch keeps whatever was assigned up to that point.
-                    long end_samples = number_samples_ - 10;
+                    long end_samples = number_samples - 10;
                     try
                     {
                         start_samples = (int)(double.Parse(threshIntStartTextBox.Text) * fs);
@@ -222,7 +218,6 @@ namespace ToolConnect
 
                         data = data_array_converted[k_tot];
                         double max, min;
-                        double maximum;
                         int counts = 0;
                         int ii = 0;
 
@@ -294,7 +289,7 @@ namespace ToolConnect
                 // Example: 2 ms at 10000 Hz gives 20 samples.
                 peak_life_time = (int)Math.Ceiling((this.peak_life_time * fs) / 1000);
                 // Last sample at which a full peak window still fits inside the data.
-                stop = (int)number_samples_ - peak_life_time;
+                stop = (int)number_samples - peak_life_time;
 
                 int electrode = 0;
 
@@ -309,17 +304,17 @@ namespace ToolConnect
                         int step = 0;
                         // One channel per task; the shared step counter is passed by ref to every
                         // task.
-                        Parallel.For((int)electrode, (int)channels, (int channel) =>                            
+                        Parallel.For(electrode, (int)channels, (int channel) =>                            
                         {
-                            sDDT(data_array_converted[channel], channel, sd_threshold_values, stop, peak_life_time, (int)number_samples_, address2, ((int)channels), ref step);
+                            sDDT(data_array_converted[channel], channel, sd_threshold_values, stop, peak_life_time, (int)number_samples, address2, ((int)channels), ref step);
                         });
                     }
                     else
                     {                        
                         int step = 0;
-                        Parallel.For((int)electrode, (int)channels, (int channel) =>                            
+                        Parallel.For(electrode, (int)channels, (int channel) =>                            
                         {
-                            sDDT_text(data_array_converted[channel], channel, sd_threshold_values, stop, peak_life_time, (int)number_samples_, address2, ((int)channels), ref step);
+                            sDDT_text(data_array_converted[channel], channel, sd_threshold_values, stop, peak_life_time, (int)number_samples, address2, ((int)channels), ref step);
                         });
                     }
                 }
@@ -334,17 +329,17 @@ namespace ToolConnect
                     if (outputFormatCheckBox.Checked == false)
                     {
                         int elec = 0;
-                        Parallel.For((int)electrode, (int)channels, (int channel) =>                            
+                        Parallel.For(electrode, (int)channels, (int channel) =>                            
                         {
-                            pTSD(data_array_converted[channel], channel, sd_threshold_values, (int)number_samples_, address2, ((int)channels), ref elec, overlap, peak_life_time, refractory_periodSample);
+                            pTSD(data_array_converted[channel], channel, sd_threshold_values, (int)number_samples, address2, ((int)channels), ref elec, overlap, peak_life_time, refractory_periodSample);
                         });
                     }
                     else
                     {
                         int elec = 0;
-                        Parallel.For((int)electrode, (int)channels, (int channel) =>                            
+                        Parallel.For(electrode, (int)channels, (int channel) =>                            
                         {
-                            pTSD_text(data_array_converted[channel], channel, sd_threshold_values, (int)number_samples_, address2, ((int)channels), ref elec, overlap, peak_life_time, refractory_periodSample);
+                            pTSD_text(data_array_converted[channel], channel, sd_threshold_values, (int)number_samples, address2, ((int)channels), ref elec, overlap, peak_life_time, refractory_periodSample);
                         });
                     }
                 }
@@ -361,15 +356,11 @@ namespace ToolConnect
             LibraryRalmetec.add_on_function funzione = new LibraryRalmetec.add_on_function();
 
             upLabel(progressSpikeDetLabel, true, "threshold computing.....");            
-            long    number_samples_ = (long)number_samples;          
             long    channels = number_of_channel;            
-            long    length = number_samples * number_of_channel - 1;
             
-            double mean, sd;                      
             sd_threshold_values = new double[number_of_channel];
             spike_counts = new int[number_of_channel];
 
-            double[] dataraw;
 
 
             double initial_soglia = 100;
@@ -383,7 +374,6 @@ namespace ToolConnect
 
 
             int samples_per_win = 0;
-            double interval_time = 5000.00;
 
             double coverage = 5;
             double windur = double.Parse(winDurationTextBox.Text);
@@ -452,12 +442,11 @@ namespace ToolConnect
                 {
                     // Loads one window of all channels into data_array_raw, stored sample-major:
                     // sample i of channel ch is at i * channels + ch.
-                    read_dataset_APS(ds, raw_dataset_name, ref data_array_raw, samples_per_win, (long)(window_step), channels, window);
+                    read_dataset_APS(ds, raw_dataset_name, ref data_array_raw, samples_per_win, window_step, channels, window);
 
                     Parallel.For(0, channels, (long ch) =>
                     {
 
-                        double soglia = initial_soglia;
                         double s;
                         int sample_start = 0;
                         int sample_end = samples_per_win;
@@ -506,12 +495,12 @@ namespace ToolConnect
                 HDF5DotNet.H5F.close(file2);
 
                 long totSamples = nr_windows * samples_per_win;
-                Parallel.For((int)0, (int)channels, (int ch) =>
+                Parallel.For(0, (int)channels, (int ch) =>
                 {
                     // A channel saturated in more than 7% of the sampled points gets threshold 0.
                     // Example: 100 windows of 699 samples is 69900 points, so more than 4893
                     // saturated samples disables it.
-                    if ((double)countSaturating[ch] / (double)totSamples > 0.07)
+                    if ((double)countSaturating[ch] / totSamples > 0.07)
                     {
                         sd_threshold_values[ch] = 0;
                     }
@@ -519,7 +508,7 @@ namespace ToolConnect
                                 
                 if (runControlTestCheckBox.Checked == true)
                 {
-                    Parallel.For((int)0, (int)channels, (int ch) =>
+                    Parallel.For(0, (int)channels, (int ch) =>
                     {
                         double s = sd_threshold_values[ch];
                         // The control test compares against the ceiling scaled by nr_std, because
@@ -536,7 +525,7 @@ namespace ToolConnect
 
 
                 int start_samples = 0;
-                long end_samples = number_samples_ - 10;
+                long end_samples = number_samples - 10;
                 try
                 {
                     start_samples = (int)(double.Parse(threshIntStartTextBox.Text) * fs);
@@ -561,12 +550,11 @@ namespace ToolConnect
                 // Reads samp_step samples starting at start_samples for all channels.
                 read_dataset_APS(ds, raw_dataset_name, ref data_array_raw, samp_step, start_samples, channels, 1);
                 updateProgressbar(50, progressBarSpikeDet);
-                Parallel.For((int)0, (int)channels, (int ch) =>
+                Parallel.For(0, (int)channels, (int ch) =>
                 {
                     double[] values = new double[(end_samples - start_samples)];
 
                     double soglia = 0;
-                    double appo = 0;
 
                     int ii = 0;    
                     
@@ -601,7 +589,7 @@ namespace ToolConnect
 
             // Detection stops one peak window before the end of each chunk, so each peak search
             // stays inside the chunk.
-            int stop = (int)this.samples_step - peak_life_time_;
+            int stop = this.samples_step - peak_life_time_;
             int electrode_ = 0;        
 
             // With 4096 channels, channel 0 is skipped and detection starts at 1.
@@ -724,7 +712,6 @@ namespace ToolConnect
             else
             {
 
-                string chan = textBoxElectrodeAPS.Text;
                 int.TryParse(textBoxElectrodeAPS.Text, out k_tot);
                 if (k_tot < 0 || k_tot > number_of_channel - 1)
                 {
@@ -941,7 +928,6 @@ namespace ToolConnect
 
 
 
-                    string chan = textBoxElectrodeAPS.Text;
                     int.TryParse(textBoxElectrodeAPS.Text, out sel_channel);
                     if (sel_channel < 0 || sel_channel > number_of_channel - 1)
                     {

@@ -102,8 +102,6 @@ namespace ToolConnect
                     }
                     else
                     {
-                        string temp_elec1 = textBoxElectrodeAPS.Text;
-
                         int.TryParse(textBoxElectrodeAPS.Text, out sel_channel);
                         // Here the upper bound accepts number_of_channel itself; the static and
                         // threshold plots stop at number_of_channel - 1.
@@ -341,8 +339,6 @@ namespace ToolConnect
                 }
                 else
                 {
-                    string temp_elec1 = textBoxElectrodeAPS.Text;
-
                     int.TryParse(textBoxElectrodeAPS.Text, out sel_channel);
                     if (sel_channel < 0 || sel_channel > number_of_channel - 1)
                     {
@@ -645,8 +641,6 @@ namespace ToolConnect
                     sel_channel = multi_index[j];
                 }
                 else {
-                    string temp_elec2 = textBoxElectrodeAPS.Text;
-
                     int.TryParse(textBoxElectrodeAPS.Text, out sel_channel);
                     if(sel_channel < 0 || sel_channel > number_of_channel-1)
                         {

@@ -1,15 +1,9 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Windows.Forms.DataVisualization.Charting;
 using System.IO;
 using HDF5DotNet;
 using LibraryRalmetec;
-using MathNet.Numerics.LinearAlgebra.Double;
-using MathNet.Numerics;
-using MathNet.Numerics.LinearAlgebra;
-using System.Linq;
-using System.Windows.Forms.DataVisualization;
 using Control = System.Windows.Forms.Control;
 
 

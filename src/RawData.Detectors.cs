@@ -1,8 +1,5 @@
 using System;
-using System.ComponentModel;
-using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Forms.DataVisualization.Charting;
 using System.IO;
 
 namespace ToolConnect

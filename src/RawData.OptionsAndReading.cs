@@ -3,14 +3,10 @@ using System.Windows.Forms;
 using System.IO;
 using System.Collections;
 using HDF5DotNet;
-using MathNet.Numerics.Statistics;
 using System.Globalization;
 using System.Threading;
-using System.Collections.Generic;
 
 //Own lib
-using LibraryRalmetec;
-using MathNet.Numerics.LinearAlgebra.Double;
 using System.Drawing;
 
 namespace ToolConnect

@@ -1,16 +1,9 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
-using System.Threading;
 using System.Threading.Tasks;
 using System.IO;
-using System.Drawing.Imaging;
-using System.Windows.Forms.DataVisualization.Charting;
 using MathNet.Numerics.Statistics; // tutti i metodi di elaborazione statistica
-using MathNet.Numerics.Distributions;
-using MathNet.Numerics.LinearAlgebra.Double;
-using MathNet.Numerics;
-using MathNet.Numerics.LinearAlgebra.Single;
 using System.Linq;
 
 

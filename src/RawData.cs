@@ -1,16 +1,10 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using System.Windows;
-using MathNumerics = MathNet.Numerics;
-using MathNet.Numerics.LinearAlgebra.Double;
-using System.Drawing;
 using System.Globalization;
 using HDF5DotNet;
 using System.Linq;
-using System.Runtime.InteropServices.ComTypes;
 using System.Threading;
-using System.ComponentModel.Design;
 using System.Windows.Forms.DataVisualization.Charting;
 namespace ToolConnect
 {    

@@ -1,9 +1,6 @@
 using System;
-using System.Drawing.Drawing2D;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using System.Windows.Forms;
 
 [assembly: AssemblyVersion("0.0.0.0")]
 

@@ -348,21 +348,21 @@ namespace ToolConnect
                 
                 // data_array_converted is filled per channel by the read step and set to null when
                 // the experiment changes; plotting before a read leaves it empty.
-                double[] half_array = data_array_converted[sel_channel];
-                double[] half_util = new double[end_samples_for_miliseconds - samples_for_miliseconds];
-                double[] double_array = new double[end_samples_for_miliseconds - samples_for_miliseconds];
-                // temp_time is ms per sample, so the x axis is in ms. fs must be nonzero here.
-                double temp_time = 1000/ fs;
+                double[] channel_data = data_array_converted[sel_channel];
+                double[] window_values = new double[end_samples_for_miliseconds - samples_for_miliseconds];
+                double[] window_times = new double[end_samples_for_miliseconds - samples_for_miliseconds];
+                // ms per sample, so the x axis is in ms. fs must be nonzero here.
+                double ms_per_sample = 1000/ fs;
                 for (int i = samples_for_miliseconds; i < end_samples_for_miliseconds; i++)
                 {
-                    half_util[i - samples_for_miliseconds] = half_array[i];
-                    double_array[i - samples_for_miliseconds] = i * temp_time;
+                    window_values[i - samples_for_miliseconds] = channel_data[i];
+                    window_times[i - samples_for_miliseconds] = i * ms_per_sample;
                 }
 
-                chart_max = half_util.Max();
-                chart_min = half_util.Min();
+                chart_max = window_values.Max();
+                chart_min = window_values.Min();
                 // The last x value sits at index length - 1.
-                ManageChart(chart1, double_array, half_util, double_array[0], double_array[end_samples_for_miliseconds - samples_for_miliseconds - 1]);
+                ManageChart(chart1, window_times, window_values, window_times[0], window_times[end_samples_for_miliseconds - samples_for_miliseconds - 1]);
                 if (sender != null)
                     this.ResumeLayout();
             }
@@ -453,30 +453,30 @@ namespace ToolConnect
                     this.Enabled = false; // disabilita controlli durante la fase di plot
                 }
 
-                double[] half_util = new double[end_samples_for_miliseconds - samples_for_miliseconds];
-                double[] double_array = new double[end_samples_for_miliseconds - samples_for_miliseconds];
+                double[] window_values = new double[end_samples_for_miliseconds - samples_for_miliseconds];
+                double[] window_times = new double[end_samples_for_miliseconds - samples_for_miliseconds];
 
-                double temp_time = 1000/ fs;
+                double ms_per_sample = 1000/ fs;
 
                 // Only the requested window is read from the file, starting at
                 // samples_for_miliseconds, so index 0 of data_array_raw is the first sample of the
                 // window, not of the recording.
                 read_dataset_APS(ds, raw_dataset_name, ref data_array_raw,
-                    half_util.Length, samples_for_miliseconds, number_of_channel, 1);
-                for (long i = 0; i < half_util.Length; i++)
+                    window_values.Length, samples_for_miliseconds, number_of_channel, 1);
+                for (long i = 0; i < window_values.Length; i++)
                 {
                     // The raw buffer holds the samples of every channel interleaved, so sample i
                     // of the chosen electrode sits at i * number_of_channel + sel_channel. Counts
                     // are turned into values with ADCcountstoMV and then shifted by Moffset.
-                    half_util[i] = Moffset + data_array_raw[i * number_of_channel + sel_channel] * ADCcountstoMV;
-                    double_array[i] = (i + samples_for_miliseconds) * temp_time;
+                    window_values[i] = Moffset + data_array_raw[i * number_of_channel + sel_channel] * ADCcountstoMV;
+                    window_times[i] = (i + samples_for_miliseconds) * ms_per_sample;
                 }
 
-                chart_max = half_util.Max();
-                chart_min = half_util.Min();
+                chart_max = window_values.Max();
+                chart_min = window_values.Min();
 
                 upChart(chart1, true);
-                ManageChart(chart1, double_array, half_util, double_array[0], double_array[end_samples_for_miliseconds - samples_for_miliseconds - 1]);
+                ManageChart(chart1, window_times, window_values, window_times[0], window_times[end_samples_for_miliseconds - samples_for_miliseconds - 1]);
 
                 if (sender != null)
                     if (!spikeDetectionWorker.IsBusy)
@@ -555,20 +555,20 @@ namespace ToolConnect
 
             this.SuspendLayout();
 
-            double num1_sng = 0;
-            double num2_sng = 0;
-            double.TryParse(threshIntStartTextBox.Text, out num1_sng);
-            double.TryParse(threshIntEndTextBox.Text, out num2_sng);
-            double num1_sng1 = 0;
-            double num2_sng1 = 0;
-            double.TryParse(startIntervalTextBox.Text, out num1_sng1);
-            double.TryParse(endIntervalTextBox.Text, out num2_sng1);
+            double thresh_start_s = 0;
+            double thresh_end_s = 0;
+            double.TryParse(threshIntStartTextBox.Text, out thresh_start_s);
+            double.TryParse(threshIntEndTextBox.Text, out thresh_end_s);
+            double plot_start_ms = 0;
+            double plot_end_ms = 0;
+            double.TryParse(startIntervalTextBox.Text, out plot_start_ms);
+            double.TryParse(endIntervalTextBox.Text, out plot_end_ms);
 
             if(system_format=="APS")
             {
                 // For APS the plot interval is in ms (hence /1000) and the threshold interval in
                 // s; either one longer than 15 s is refused before anything is read.
-                if (((((num2_sng1 - num1_sng1) / 1000) > 15 ) || ((num2_sng - num1_sng) > 15)))
+                if (((((plot_end_ms - plot_start_ms) / 1000) > 15 ) || ((thresh_end_s - thresh_start_s) > 15)))
                 {
                     MessageBox.Show("Insert a valid plot interval: max 15s at insert!)", "Plot Error", 
                         System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -576,7 +576,7 @@ namespace ToolConnect
                     return;
                 }
             }
-            if (num1_sng < 0 || num1_sng > num2_sng || num2_sng > ((number_samples - 1) / fs))
+            if (thresh_start_s < 0 || thresh_start_s > thresh_end_s || thresh_end_s > ((number_samples - 1) / fs))
             {
                 MessageBox.Show("Insert a valid plot interval: smaller than available recording length!", "Plot Error", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.ResumeLayout();
@@ -590,8 +590,8 @@ namespace ToolConnect
                 // Threshold interval boxes are in seconds, so they are multiplied by fs alone; the
                 // plot interval boxes elsewhere are in milliseconds and also take the 0.001
                 // factor.
-                long samples_for_miliseconds = (long)(num1_sng * fs);
-                long end_samples_for_miliseconds = (long)(num2_sng * fs);
+                long samples_for_miliseconds = (long)(thresh_start_s * fs);
+                long end_samples_for_miliseconds = (long)(thresh_end_s * fs);
                 // The plotted window is widened by fs/5 samples (0.2 s) on each side of the
                 // threshold interval and clamped to the recording. At fs = 10000 with an interval
                 // of 1..2 s the samples run from 8000 to 22000.
@@ -645,41 +645,40 @@ namespace ToolConnect
                         }
                 }
 
-                double[] half_util = new double[end_samples_for_miliseconds - samples_for_miliseconds];
-                double[] double_array = new double[end_samples_for_miliseconds - samples_for_miliseconds];
-                double temp_time = 1000 / fs;
+                double[] window_values = new double[end_samples_for_miliseconds - samples_for_miliseconds];
+                double[] window_times = new double[end_samples_for_miliseconds - samples_for_miliseconds];
+                double ms_per_sample = 1000 / fs;
 
                 if (system_format == "APS")
                 {
                     read_dataset_APS(ds, raw_dataset_name, ref data_array_raw,
-                        half_util.Length, samples_for_miliseconds, number_of_channel, 1);
-                    for (long i = 0; i < half_util.Length; i++)
+                        window_values.Length, samples_for_miliseconds, number_of_channel, 1);
+                    for (long i = 0; i < window_values.Length; i++)
                     {
-                        half_util[i] = Moffset + data_array_raw[i * number_of_channel + sel_channel] * ADCcountstoMV;
-                        double_array[i] = (i + samples_for_miliseconds) * temp_time;
+                        window_values[i] = Moffset + data_array_raw[i * number_of_channel + sel_channel] * ADCcountstoMV;
+                        window_times[i] = (i + samples_for_miliseconds) * ms_per_sample;
                     }
                 }
                 else
                 {
-                    double[] half_sel_ch = data_array_converted[sel_channel]; // questa funziona bene
+                    double[] channel_data = data_array_converted[sel_channel]; // questa funziona bene
                     for (long i = samples_for_miliseconds; i < end_samples_for_miliseconds; i++)
                     {
-                        half_util[i - samples_for_miliseconds] = half_sel_ch[i];
-                        double_array[i - samples_for_miliseconds] = i * temp_time;
+                        window_values[i - samples_for_miliseconds] = channel_data[i];
+                        window_times[i - samples_for_miliseconds] = i * ms_per_sample;
                     }
                 }
                 // in ogni caso devn settarsi 
-                chart_max = half_util.Max();
-                chart_min = half_util.Min();
+                chart_max = window_values.Max();
+                chart_min = window_values.Min();
 
-                ManageChart(chart1, double_array, half_util, double_array[0], double_array[end_samples_for_miliseconds - samples_for_miliseconds - 1]);
+                ManageChart(chart1, window_times, window_values, window_times[0], window_times[end_samples_for_miliseconds - samples_for_miliseconds - 1]);
                 // The threshold markers are drawn after the signal and after the clear, so they
                 // stay on top; the two markers are given in ms to match the x axis.
                 ManageChartClear(chart1); // chiama ManageChartClear e pulisce l'area di estrazione 
-                // num1_sng is in seconds, while the chart's x values are i * 1000 / fs, which is
-                // in ms.
-                ManageChart_threshold(chart1, num1_sng * 1000);
-                ManageChart_threshold(chart1, num2_sng * 1000);
+                // thresh_start_s is in seconds, while the chart's x values are i * 1000 / fs, in ms.
+                ManageChart_threshold(chart1, thresh_start_s * 1000);
+                ManageChart_threshold(chart1, thresh_end_s * 1000);
                 if (system_format == "APS")
                     EnableControls(this);
                 this.ResumeLayout();

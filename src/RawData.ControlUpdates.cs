@@ -189,10 +189,10 @@ namespace ToolConnect
         /// <summary>
         /// Horizontal markers at +threshold and -threshold across the X range.
         /// </summary>
-        private void ManageChart_threshold2(Chart chart, double threshold)
+        private void ManageChart_thresholdLevel(Chart chart, double threshold)
         {
             if (chart.InvokeRequired)
-                chart.Invoke(new Action<Chart, double>(ManageChart_threshold2), chart, threshold);
+                chart.Invoke(new Action<Chart, double>(ManageChart_thresholdLevel), chart, threshold);
             else
             {
                 Axis x = chart.ChartAreas[0].AxisX;

@@ -115,7 +115,7 @@ namespace ToolConnect
                 // resets to sample 5000.
                 int curr_bin = (int)(start * fs * 0.001);
                 nsamples_end = curr_bin;
-                electrode_kn?.Close();
+                spike_file?.Close();
             }
             stopButton.Enabled = false;
             pauseButton.Enabled = false;
@@ -142,7 +142,7 @@ namespace ToolConnect
             }
             // The spike file that play opened is closed at every end, pause included, whichever
             // reader wraps it; a play after pause opens it again.
-            electrode_kn.Close();
+            spike_file.Close();
             stopButton.Enabled = false;
             pauseButton.Enabled = false;
             playDataButton.Enabled = true;

@@ -61,9 +61,9 @@ namespace ToolConnect
         private int nsamples_end;
         private int is_stopped, is_freezed;
         private int also_spikes_to_plot, flag_for_raster;
-        private FileStream electrode_kn;
-        private BinaryReader El_kn;
-        private StreamReader El_k2_txt;
+        private FileStream spike_file;
+        private BinaryReader spike_reader;
+        private StreamReader spike_text_reader;
 
         private void RawData_Load(object sender, EventArgs e)
         {

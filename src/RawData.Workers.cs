@@ -785,12 +785,12 @@ namespace ToolConnect
                     return;
                 }
 
-                System.IO.StreamReader El_k2_txt = new StreamReader(filePath);
+                System.IO.StreamReader spike_text_reader = new StreamReader(filePath);
 
-                El_k2_txt.ReadLine(); // skip first
+                spike_text_reader.ReadLine(); // skip first
                 // Text file layout: the first line is skipped, the second holds the spike count,
                 // then one sample index per line.
-                conta = int.Parse(El_k2_txt.ReadLine());
+                conta = int.Parse(spike_text_reader.ReadLine());
 
                 for (long j = pos1; j < pos2; j++)
                 {
@@ -803,7 +803,7 @@ namespace ToolConnect
 
                     while (conta > 0)
                     {
-                        dato = int.Parse(El_k2_txt.ReadLine());
+                        dato = int.Parse(spike_text_reader.ReadLine());
                         // The bounds are strict, so a spike exactly at pos1 is not drawn.
                         if (dato > pos1 && dato < pos2)
                             spikes[dato - pos1] = 1;
@@ -811,7 +811,7 @@ namespace ToolConnect
                     }
                 }
 
-                El_k2_txt.Dispose();
+                spike_text_reader.Dispose();
                 filePath.Close();
             }
             else
@@ -833,13 +833,13 @@ namespace ToolConnect
                     return;
 
                 }
-                System.IO.BinaryReader El_kn = new System.IO.BinaryReader(filePath);
+                System.IO.BinaryReader spike_reader = new System.IO.BinaryReader(filePath);
                 // Binary layout is the same as text: one int32 skipped, then an int32 count, then
                 // int32 sample indices.
-                El_kn.ReadInt32(); // skip timestamps
+                spike_reader.ReadInt32(); // skip timestamps
 
 
-                conta = El_kn.ReadInt32();
+                conta = spike_reader.ReadInt32();
 
 
                 for (long j = pos1; j < pos2; j++)
@@ -853,7 +853,7 @@ namespace ToolConnect
 
                     while (conta > 0)
                     {
-                        dato = El_kn.ReadInt32();
+                        dato = spike_reader.ReadInt32();
                         if (dato > pos1 && dato < pos2)
                             spikes[dato - pos1] = 1;
                         conta--;
@@ -862,7 +862,7 @@ namespace ToolConnect
 
                 }
 
-                El_kn.Dispose();
+                spike_reader.Dispose();
                 filePath.Close();
 
             }
@@ -874,7 +874,7 @@ namespace ToolConnect
 
             // The threshold line is drawn from the threshold of the current run; it is unset when
             // no detection has run.
-            ManageChart_threshold2(chart1, sd_threshold_values[k_tot]);
+            ManageChart_thresholdLevel(chart1, sd_threshold_values[k_tot]);
 
 
 
@@ -973,8 +973,8 @@ namespace ToolConnect
         
 
         /// <summary>
-        /// Replays the trace and spikes together; El_k2_txt or El_kn must already be open on this
-        /// channel's file, positioned at its first timestamp.
+        /// Replays the trace and spikes together; spike_text_reader or spike_reader must already be
+        /// open on this channel's file, positioned at its first timestamp.
         /// </summary>
         private void backgroundWorkerPlayRawAndSpikes_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -1029,22 +1029,22 @@ namespace ToolConnect
                     {
                         // Reads timestamps in order while they fall inside this frame; those
                         // before it are skipped.
-                        while (dat < start_samp) dat = int.Parse(El_k2_txt.ReadLine());
+                        while (dat < start_samp) dat = int.Parse(spike_text_reader.ReadLine());
                         while (dat >= start_samp && dat < nsamples_end)
                         {
 
                             spikes[dat - start_samp] = 1;
-                            dat = int.Parse(El_k2_txt.ReadLine());
+                            dat = int.Parse(spike_text_reader.ReadLine());
                         }
                     }
                     else
                     {
 
-                        while (dat < start_samp) dat = El_kn.ReadInt32();
+                        while (dat < start_samp) dat = spike_reader.ReadInt32();
                         while (dat >= start_samp && dat < nsamples_end)
                         {
                             spikes[dat - start_samp] = 1;
-                            dat = El_kn.ReadInt32();
+                            dat = spike_reader.ReadInt32();
                         }
 
 
@@ -1081,24 +1081,24 @@ namespace ToolConnect
 
                     if (outputFormatCheckBox.Checked)
                     {
-                        while (dat < start_samp) dat = int.Parse(El_k2_txt.ReadLine());
+                        while (dat < start_samp) dat = int.Parse(spike_text_reader.ReadLine());
 
                         while (dat >= start_samp && dat < nsamples_end)
                         {
                             spikes[dat - start_samp] = 1;
-                            dat = int.Parse(El_k2_txt.ReadLine());
+                            dat = int.Parse(spike_text_reader.ReadLine());
                         }
                     }
                     else
                     {
-                        while (dat < start_samp) dat = El_kn.ReadInt32();
+                        while (dat < start_samp) dat = spike_reader.ReadInt32();
                         // In binary mode the lower bound is strict, unlike the text branch, so a
                         // spike exactly at start_samp is not marked.
                         while (dat > start_samp && dat < nsamples_end)
                         {
 
                             spikes[dat - start_samp] = 1;
-                            dat = El_kn.ReadInt32();
+                            dat = spike_reader.ReadInt32();
                         }
 
                     }

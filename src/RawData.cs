@@ -120,17 +120,17 @@ namespace ToolConnect
                     // the first timestamp.
                     if (outputFormatCheckBox.Checked)
                     {
-                        electrode_kn = new FileStream(getSelectedChannelFileName(Files1, sel_channel, false), FileMode.Open);
-                        El_k2_txt = new StreamReader(electrode_kn);
+                        spike_file = new FileStream(getSelectedChannelFileName(Files1, sel_channel, false), FileMode.Open);
+                        spike_text_reader = new StreamReader(spike_file);
                         // leggi le prime due linee, che sono "xSize" e "ySize":
-                        El_k2_txt.ReadLine(); El_k2_txt.ReadLine();
+                        spike_text_reader.ReadLine(); spike_text_reader.ReadLine();
                     }
                     else
                     {
-                        electrode_kn = new FileStream(getSelectedChannelFileName(Files1, sel_channel, true), FileMode.Open);
-                        El_kn = new BinaryReader(electrode_kn);
+                        spike_file = new FileStream(getSelectedChannelFileName(Files1, sel_channel, true), FileMode.Open);
+                        spike_reader = new BinaryReader(spike_file);
                                                                   // leggi prime 2 int32's, che sono "xSize" e "ySize":
-                        El_kn.ReadInt32(); El_kn.ReadInt32();
+                        spike_reader.ReadInt32(); spike_reader.ReadInt32();
                     }
                 }
 
@@ -187,7 +187,7 @@ namespace ToolConnect
                 endIntervalTextBox.Enabled = true;
 
                 // Closes the spike file that play opened, whichever reader wraps it.
-                electrode_kn?.Close();
+                spike_file?.Close();
             }
         }
         private void pauseButton_Click(object sender, EventArgs e)

@@ -14,7 +14,7 @@ namespace ToolConnect
         public string phase;
         public Form form;
         public float fs2, mfr, timebegin, timefinish;
-        private string exp2;
+        private string experiment_folder;
 
         // The recording as read: "MCS60", "MCS" or "APS".
         private string system_format;

@@ -452,9 +452,9 @@ namespace ToolConnect
                 backgroundWorkerReadData_APS_Internal();
             } else
             {
-                string stringexp1 = Directory.GetDirectories(exp2)[0];
+                string recording_folder = Directory.GetDirectories(experiment_folder)[0];
                 int selected_index = 0;
-                String[] phases_name;
+                String[] phase_files;
                 String headnamefile;
                 H5FileId file;
                 H5GroupId root;
@@ -466,11 +466,11 @@ namespace ToolConnect
                 Object[] pending;
 
                 // Find the index of the file that have to be read
-                for (int cc = 0; cc < Directory.GetDirectories(stringexp1).Length; ++cc)
+                for (int cc = 0; cc < Directory.GetDirectories(recording_folder).Length; ++cc)
                 {
                     // The first subfolder whose path contains the phase name is chosen. When none
                     // matches, index 0 is used.
-                    String n_phase = Directory.GetDirectories(stringexp1)[cc];
+                    String n_phase = Directory.GetDirectories(recording_folder)[cc];
                     if (n_phase.Contains(phase))
                     {
                         selected_index = cc;
@@ -479,10 +479,10 @@ namespace ToolConnect
                 }
 
                 // Save the namefile and its directory in a string Array
-                phases_name = Directory.GetFiles(Directory.GetDirectories(stringexp1)[selected_index]);
+                phase_files = Directory.GetFiles(Directory.GetDirectories(recording_folder)[selected_index]);
                 // The first file in the phase folder is the one that is opened; any other files in
                 // that folder are ignored.
-                headnamefile = phases_name[0];
+                headnamefile = phase_files[0];
 
                 // Open the selected file
                 H5.Open();
@@ -546,7 +546,7 @@ namespace ToolConnect
                 // Initialize some variables
                 ushort bitdepth = 0;
                 double signalinversion = 0;
-                double number_of_compons = 0;
+                double info_channel_count = 0;
                 bool rate_read = false;
 
                 // Read some useful data for the data plotting and spike time detection uisng the names of the dataset
@@ -601,10 +601,10 @@ namespace ToolConnect
                     }
                     if (n.Contains("InfoChannel"))
                     {
-                        ++number_of_compons;
+                        ++info_channel_count;
 
                         // Only the first InfoChannel dataset is read
-                        if (number_of_compons > 1)
+                        if (info_channel_count > 1)
                         { break; }
 
                         H5DataSetId metaData = H5D.open(file, n);
@@ -646,7 +646,7 @@ namespace ToolConnect
                     if (n.Contains("ChannelData")&&(!n.Contains("TimeStamps")))
                     {
                         // Only the first InfoChannel dataset is read
-                        if (number_of_compons > 1)
+                        if (info_channel_count > 1)
                         { break; }
 
                         system_format = "MCS60";
@@ -726,9 +726,9 @@ namespace ToolConnect
             CultureInfo newCulture = new CultureInfo("en-US");
             Thread.CurrentThread.CurrentCulture = newCulture;
 
-            string stringexp1 = Directory.GetDirectories(exp2)[0];
+            string recording_folder = Directory.GetDirectories(experiment_folder)[0];
             int selected_index = 0;
-            String[] phases_name;
+            String[] phase_files;
             H5FileId file;
             H5GroupId root;
             H5LIterateCallback explore_links;
@@ -743,9 +743,9 @@ namespace ToolConnect
             int nWinToUse;
 
             // Find the index of the file that have to be read
-            for (int cc = 0; cc < Directory.GetDirectories(stringexp1).Length; ++cc)
+            for (int cc = 0; cc < Directory.GetDirectories(recording_folder).Length; ++cc)
             {
-                String n_phase = Directory.GetDirectories(stringexp1)[cc];
+                String n_phase = Directory.GetDirectories(recording_folder)[cc];
                 if (n_phase.Contains(phase))
                 {
                     selected_index = cc;
@@ -754,8 +754,8 @@ namespace ToolConnect
             }
 
             // Save the namefile and its directory in a string Array
-            phases_name = Directory.GetFiles(Directory.GetDirectories(stringexp1)[selected_index]);
-            namefile_check = phases_name[0];
+            phase_files = Directory.GetFiles(Directory.GetDirectories(recording_folder)[selected_index]);
+            namefile_check = phase_files[0];
 
             // Open the selected file
             H5.Open();

@@ -834,13 +834,13 @@ namespace ToolConnect
             // part of another name can match the wrong folder.
             for (int j = 0; j < Directory.GetDirectories(address).Length; j++)
             {
-                exp2 = Directory.GetDirectories(address)[j].ToString(); 
-                if (exp2.Contains(formName)) // potrebbe dare prblemi di sovrapposizione tra stringhe nel caso di un 'in sè' (folder15 e folder151, ma si tratta di un caso marginale)
+                experiment_folder = Directory.GetDirectories(address)[j].ToString(); 
+                if (experiment_folder.Contains(formName)) // potrebbe dare prblemi di sovrapposizione tra stringhe nel caso di un 'in sè' (folder15 e folder151, ma si tratta di un caso marginale)
                     break;
             }
             // Phases come from the first subfolder of the experiment; the format is decided by the
             // first file of the first phase.
-            string exp_first = Directory.GetDirectories(exp2)[0];
+            string exp_first = Directory.GetDirectories(experiment_folder)[0];
             string[] exp_phases = Directory.GetDirectories(exp_first);
             for (int j = 0; j < exp_phases.Length; j++)
             {
@@ -858,7 +858,7 @@ namespace ToolConnect
                 }
                 // The phase label is cut at the position of the last directory separator in the
                 // experiment path, so it keeps the text from there to the end of the phase path.
-                string temp_phase = exp3.Substring(exp2.LastIndexOf(Path.DirectorySeparatorChar));
+                string temp_phase = exp3.Substring(experiment_folder.LastIndexOf(Path.DirectorySeparatorChar));
                 selectPhaseList.Items.Add(temp_phase);
             }
         }

@@ -60,7 +60,7 @@ namespace ToolConnect
                 int samples;
                 int[] spikes = readSpikes(file, text, out samples);
                 // Active channel: mean firing rate (spikes per second) at least mfr.
-                if (spikes.Length == 0 || spikes.Length / (samples / form.fs2) < form.mfr)
+                if (spikes.Length == 0 || spikes.Length / (samples / form.network_fs) < form.mfr)
                     continue;
                 string name = Path.GetFileNameWithoutExtension(file);
                 int channel = int.Parse(name.Substring(name.LastIndexOf('_') + 1));
@@ -68,7 +68,7 @@ namespace ToolConnect
                 double previous = double.NaN;
                 foreach (int spike in spikes)
                 {
-                    double ms = spike * 1000.0 / form.fs2;
+                    double ms = spike * 1000.0 / form.network_fs;
                     // 0 and 0 mean the whole recording.
                     if (!(begin == 0 && end == 0) && (ms < begin || ms > end))
                         continue;

@@ -13,7 +13,7 @@ namespace ToolConnect
         public string address;
         public string phase;
         public Form form;
-        public float fs2, mfr, timebegin, timefinish;
+        public float network_fs, mfr, timebegin, timefinish;
         private string experiment_folder;
 
         // The recording as read: "MCS60", "MCS" or "APS".

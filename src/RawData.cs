@@ -696,7 +696,7 @@ namespace ToolConnect
             {
                 // When parsing fails only a message is shown, and the network window still opens
                 // with the earlier values.
-                fs2 = float.Parse(fsTextBox.Text);
+                network_fs = float.Parse(fsTextBox.Text);
                 mfr = float.Parse(mfrTextBox.Text);
                 timefinish = float.Parse(endIntervalTextBox.Text);
                 timebegin = float.Parse(startIntervalTextBox.Text);

@@ -5,8 +5,6 @@ using System.Collections;
 using HDF5DotNet;
 using System.Globalization;
 using System.Threading;
-
-//Own lib
 using System.Drawing;
 
 namespace ToolConnect

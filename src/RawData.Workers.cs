@@ -1014,12 +1014,6 @@ namespace ToolConnect
 
                 for (int i = start_samp; i < nsamples_end; i++)
                 {
-
-                    samples[i - start_samp] = (data[i]);
-
-                }
-                for (int i = start_samp; i < nsamples_end; i++)
-                {
                     samples[i - start_samp] = (data[i]);
                     istanti[i - start_samp] = ((i) / fs * 1000);
                 }
